@@ -1,0 +1,9 @@
+using SollaTro;
+using SollaTro.Command;
+using ZwRibbonBase;
+using EvnoTec.Controls.ZwRibbon;
+using System.Windows.Controls;
+
+namespace SollaTro
+{
+}

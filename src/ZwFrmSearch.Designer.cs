@@ -1,0 +1,35 @@
+namespace SollaTro
+{
+    partial class ZwFrmSearch
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // ZwFrmSearch
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(584, 262);
+            this.Name = "ZwFrmSearch";
+            this.Text = "ZwFrmSearch";
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}
