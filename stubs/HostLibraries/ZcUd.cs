@@ -1,0 +1,434 @@
+/*
+ * Stand-in for the host CAD program's customization data library (ZcUd): an in-memory tree of
+ * customization objects kept per file in a Database, with insert, remove, copy and modified flags,
+ * and a write and a read of the tree in one plain XML format of this stand-in's own (not the
+ * host's CUIX package). Written from the editor's calls.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+
+namespace ZcUd
+{
+    public enum FilerStatus
+    {
+        ErOk = 0,
+        FilerNoError = ErOk,
+        ErFileNotFound,
+        ErInvalidFormat
+    }
+
+    [Flags]
+    public enum CuiMenuCmdOp
+    {
+        Add = 1,
+        CuiCMO_NewObject = 2,
+        CuiCMO_ChildObject = 4,
+        /// <summary>Copies the object as it is, keeping its ids.</summary>
+        CuiCMO_Docoptype = 8
+    }
+
+    public interface IDatabaseSet
+    {
+    }
+
+    public interface ICuiInformation
+    {
+        string InfoTitle { get; }
+        string Information { get; }
+    }
+
+    /// <summary>One node of a customization file's tree.</summary>
+    [TypeConverter(typeof(CuiObjectConverter))]
+    public class CuiObject : ICuiInformation
+    {
+        private Database mDatabase;
+
+        public CuiObject()
+        {
+            UID = Guid.NewGuid().ToString("N");
+        }
+
+        /// <summary>The node's kind, as the editor's icon table names it.</summary>
+        [Browsable(false)]
+        public virtual string Name { get { return GetType().Name; } }
+
+        [DisplayName("ZcUd_PropName_DisplayName"), Category("IDPC_GENERAL_NAME")]
+        public virtual string PropName { get; set; }
+
+        [DisplayName("ZcUd_PropDescription_DisplayName"), Category("IDPC_GENERAL_NAME")]
+        public string Description { get; set; }
+
+        [Browsable(false)]
+        public string UID { get; set; }
+
+        [Browsable(false), XmlIgnore]
+        public CuiObject Parent { get; internal set; }
+
+        [Browsable(false), XmlIgnore]
+        public Database Database
+        {
+            get { return mDatabase ?? (Parent == null ? null : Parent.Database); }
+            internal set { mDatabase = value; }
+        }
+
+        /// <summary>The editor's node that shows this object.</summary>
+        [Browsable(false), XmlIgnore]
+        public object CuiObjectEntityNode { get; set; }
+
+        /// <summary>Properties that CuiAttributeHelper made read-only for this object.</summary>
+        [Browsable(false)]
+        public HashSet<string> ReadOnlyProperties { get; } = new HashSet<string>();
+
+        [Browsable(false)]
+        public bool IsContainer { get { return this is CuiObjectContainer; } }
+
+        [Browsable(false)]
+        public string InfoTitle { get { return PropName; } }
+
+        [Browsable(false)]
+        public string Information { get { return Description; } }
+
+        public virtual bool canInsertCuiObject(CuiObject obj, bool bDragOnly)
+        {
+            return false;
+        }
+
+        public virtual bool insertCuiObject(CuiObject posObj, CuiObject obj, bool bImport, bool bBefore, CuiMenuCmdOp op)
+        {
+            return false;
+        }
+
+        public virtual bool removeCuiObject(CuiObject obj)
+        {
+            return false;
+        }
+
+        /// <summary>Marks the object as revised, which makes its file modified.</summary>
+        public void ChangeModifiedRev(bool bModified)
+        {
+            if (bModified && Database != null)
+                Database.Modified = true;
+        }
+
+        /// <summary>A deep copy; new ids unless bKeepIds.</summary>
+        public CuiObject Copy(bool bKeepIds)
+        {
+            CuiObject copy = CuiXml.Read(CuiXml.Write(this));
+            if (!bKeepIds)
+                foreach (CuiObject item in copy.SelfAndDescendants())
+                    item.UID = Guid.NewGuid().ToString("N");
+            return copy;
+        }
+
+        public IEnumerable<CuiObject> SelfAndDescendants()
+        {
+            yield return this;
+            CuiObjectContainer container = this as CuiObjectContainer;
+            if (container != null)
+                foreach (CuiObject child in container)
+                    foreach (CuiObject item in child.SelfAndDescendants())
+                        yield return item;
+        }
+
+        public override string ToString()
+        {
+            return PropName;
+        }
+    }
+
+    /// <summary>Gives the property grid an object's properties, read-only where the object says so.</summary>
+    internal class CuiObjectConverter : TypeConverter
+    {
+        public override bool GetPropertiesSupported(ITypeDescriptorContext context)
+        {
+            return true;
+        }
+
+        public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
+        {
+            CuiObject obj = (CuiObject)value;
+            return new PropertyDescriptorCollection(TypeDescriptor.GetProperties(value, attributes).Cast<PropertyDescriptor>()
+                .Select(p => obj.ReadOnlyProperties.Contains(p.Name) ? TypeDescriptor.CreateProperty(p.ComponentType, p, ReadOnlyAttribute.Yes) : p)
+                .ToArray());
+        }
+    }
+
+    /// <summary>A node that holds other nodes in order.</summary>
+    public class CuiObjectContainer : CuiObject, IEnumerable<CuiObject>
+    {
+        private readonly List<CuiObject> mItems = new List<CuiObject>();
+
+        [Browsable(false)]
+        public int ChildCount { get { return mItems.Count; } }
+
+        public CuiObject this[int index] { get { return mItems[index]; } }
+
+        public IEnumerator<CuiObject> GetEnumerator()
+        {
+            return mItems.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return mItems.GetEnumerator();
+        }
+
+        public void Add(CuiObject obj)
+        {
+            Insert(mItems.Count, obj);
+        }
+
+        protected void Insert(int index, CuiObject obj)
+        {
+            obj.Parent = this;
+            mItems.Insert(index, obj);
+        }
+
+        /// <summary>The node that obj becomes here (a copy, or a reference to it); null if it has no place here.</summary>
+        protected virtual CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        {
+            return null;
+        }
+
+        /// <summary>A copy of obj when it is of one of the given kinds.</summary>
+        protected static CuiObject CopyOf(CuiObject obj, bool bKeepIds, params Type[] kinds)
+        {
+            return kinds.Contains(obj.GetType()) ? obj.Copy(bKeepIds) : null;
+        }
+
+        public override bool canInsertCuiObject(CuiObject obj, bool bDragOnly)
+        {
+            return obj != null && MakeChild(obj, true) != null;
+        }
+
+        /// <summary>
+        /// Inserts what obj becomes here before or after posObj (at the end when posObj is not a
+        /// child). With bImport, the commands it refers to are copied from obj's file when this
+        /// file lacks them.
+        /// </summary>
+        public override bool insertCuiObject(CuiObject posObj, CuiObject obj, bool bImport, bool bBefore, CuiMenuCmdOp op)
+        {
+            if (obj == null)
+                return false;
+            CuiObject child = MakeChild(obj, (op & CuiMenuCmdOp.CuiCMO_Docoptype) != 0);
+            if (child == null)
+                return false;
+            int index = mItems.IndexOf(posObj);
+            Insert(index < 0 ? mItems.Count : (bBefore ? index : index + 1), child);
+            if (bImport && Database != null && obj.Database != null && obj.Database != Database)
+                Database.ImportMacros(child, obj.Database);
+            ChangeModifiedRev(true);
+            return true;
+        }
+
+        public override bool removeCuiObject(CuiObject obj)
+        {
+            if (obj == null || !mItems.Remove(obj))
+                return false;
+            obj.Parent = null;
+            ChangeModifiedRev(true);
+            return true;
+        }
+    }
+
+    /// <summary>Writes a tree to XML and reads it back: one element a node, its text properties as attributes.</summary>
+    internal static class CuiXml
+    {
+        private static IEnumerable<PropertyInfo> Stored(Type type)
+        {
+            return type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p =>
+                p.CanRead && p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0
+                && (p.PropertyType == typeof(string) || p.PropertyType == typeof(bool))
+                && !p.IsDefined(typeof(XmlIgnoreAttribute), true));
+        }
+
+        public static XElement Write(CuiObject obj)
+        {
+            XElement element = new XElement(obj.GetType().Name);
+            foreach (PropertyInfo p in Stored(obj.GetType()))
+            {
+                object value = p.GetValue(obj, null);
+                if (value != null)
+                    element.SetAttributeValue(p.Name, value);
+            }
+            CuiObjectContainer container = obj as CuiObjectContainer;
+            if (container != null)
+                foreach (CuiObject child in container)
+                    element.Add(Write(child));
+            return element;
+        }
+
+        public static CuiObject Read(XElement element)
+        {
+            Type type = typeof(CuiObject).Assembly.GetType("ZcUd." + element.Name.LocalName);
+            if (type == null || !typeof(CuiObject).IsAssignableFrom(type))
+                throw new FormatException("Unknown node " + element.Name);
+            CuiObject obj = (CuiObject)Activator.CreateInstance(type);
+            foreach (PropertyInfo p in Stored(type))
+            {
+                XAttribute attr = element.Attribute(p.Name);
+                if (attr != null)
+                    p.SetValue(obj, p.PropertyType == typeof(bool) ? (object)bool.Parse(attr.Value) : attr.Value, null);
+            }
+            CuiObjectContainer container = obj as CuiObjectContainer;
+            foreach (XElement child in element.Elements())
+                container.Add(Read(child));
+            return obj;
+        }
+    }
+
+    /// <summary>One customization file: its tree, its path and whether it has unsaved changes.</summary>
+    public class Database
+    {
+        private readonly Dictionary<string, object> mImages = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private MenuGroup mMenuGroup;
+
+        public Database(IDatabaseSet context)
+        {
+            DatabaseSetContext = context;
+            PartialFiles = new List<string>();
+        }
+
+        public IDatabaseSet DatabaseSetContext { get; private set; }
+        public string CuixFilePathName { get; set; }
+        public bool Modified { get; set; }
+
+        /// <summary>True for a file loaded as a partial file of a main one.</summary>
+        public bool IsPartial { get; set; }
+
+        /// <summary>Paths of the partial files that this (main) file loads.</summary>
+        public List<string> PartialFiles { get; private set; }
+
+        public MenuGroup MenuGroup
+        {
+            get { return mMenuGroup; }
+            private set
+            {
+                mMenuGroup = value;
+                value.Database = this;
+            }
+        }
+
+        public string MenuGroupName { get { return MenuGroup == null ? null : MenuGroup.MenuGroupName; } }
+
+        /// <summary>The folder that holds this file's images.</summary>
+        public string CuixTempPath
+        {
+            get { return Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(CuixFilePathName ?? "")); }
+        }
+
+        public RibbonRoot RibbonRoot { get { return MenuGroup.OfType<RibbonRoot>().FirstOrDefault(); } }
+
+        /// <summary>An empty menu group named CUSTOM with every root of the tree.</summary>
+        public void buildDefaultData()
+        {
+            MenuGroup group = new MenuGroup { PropName = "CUSTOM" };
+            MacroGroupCollection macros = new MacroGroupCollection { PropName = "MacroGroups" };
+            macros.Add(new MacroGroup { PropName = "CUSTOM" });
+            group.Add(macros);
+            group.Add(new WorkspaceRoot { PropName = "Workspaces" });
+            RibbonRoot ribbon = new RibbonRoot { PropName = "Ribbon" };
+            ribbon.Add(new RibbonTabSourceCollection { PropName = "Tabs" });
+            ribbon.Add(new RibbonPanelSourceCollection { PropName = "Panels" });
+            group.Add(ribbon);
+            group.Add(new ToolbarRoot { PropName = "Toolbars" });
+            group.Add(new PopMenuRoot { PropName = "Menus" });
+            group.Add(new AcceleratorRoot { PropName = "Keyboard Shortcuts" });
+            MenuGroup = group;
+        }
+
+        /// <summary>Saves the tree to path; saving to the file's own path clears Modified.</summary>
+        public FilerStatus write(string path)
+        {
+            XElement file = new XElement("CuiFile", new XAttribute("Partials", string.Join("|", PartialFiles)), CuiXml.Write(MenuGroup));
+            file.Save(path);
+            if (string.Equals(path, CuixFilePathName, StringComparison.OrdinalIgnoreCase))
+                Modified = false;
+            return FilerStatus.ErOk;
+        }
+
+        /// <summary>Loads the tree saved at path, which becomes this file's path.</summary>
+        public FilerStatus read(string path)
+        {
+            if (!File.Exists(path))
+                return FilerStatus.ErFileNotFound;
+            try
+            {
+                XElement file = XElement.Load(path);
+                MenuGroup group = CuiXml.Read(file.Elements().Single()) as MenuGroup;
+                if (group == null)
+                    return FilerStatus.ErInvalidFormat;
+                MenuGroup = group;
+                PartialFiles.Clear();
+                PartialFiles.AddRange(((string)file.Attribute("Partials") ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries));
+            }
+            catch (Exception ex) when (ex is FormatException || ex is System.Xml.XmlException || ex is InvalidOperationException)
+            {
+                return FilerStatus.ErInvalidFormat;
+            }
+            CuixFilePathName = path;
+            Modified = false;
+            return FilerStatus.ErOk;
+        }
+
+        public RibbonPanelSource GetRibbonPanelSource(string id)
+        {
+            return MenuGroup.SelfAndDescendants().OfType<RibbonPanelSource>().FirstOrDefault(p => p.UID == id);
+        }
+
+        public Workspace GetWorkspace(string name)
+        {
+            return MenuGroup.SelfAndDescendants().OfType<Workspace>().FirstOrDefault(w => w.PropName == name);
+        }
+
+        public MenuMacro GetMenuMarco(string macroId)
+        {
+            return MenuGroup.GetmMenuMarcoByMacroId(macroId);
+        }
+
+        /// <summary>Copies into this file the commands that obj refers to and that only source has.</summary>
+        internal void ImportMacros(CuiObject obj, Database source)
+        {
+            MacroGroup target = MenuGroup.MacroGroups.OfType<MacroGroup>().FirstOrDefault();
+            foreach (CuiMacroRefObject item in obj.SelfAndDescendants().OfType<CuiMacroRefObject>())
+            {
+                MenuMacro macro = source.GetMenuMarco(item.MenuMacroID);
+                if (target != null && macro != null && GetMenuMarco(macro.UID) == null)
+                    target.Add(macro.Copy(true));
+            }
+        }
+
+        /// <summary>An image file of this file's image folder, read whole so that the file stays free.</summary>
+        public System.Windows.Media.ImageSource getImageSouce(string name, System.Drawing.Size size)
+        {
+            object image;
+            if (mImages.TryGetValue(name, out image))
+                return (System.Windows.Media.ImageSource)image;
+            string path = Path.Combine(CuixTempPath, name);
+            if (!File.Exists(path))
+                return null;
+            System.Windows.Media.Imaging.BitmapImage bitmap = new System.Windows.Media.Imaging.BitmapImage();
+            bitmap.BeginInit();
+            bitmap.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+            bitmap.UriSource = new Uri(path);
+            bitmap.DecodePixelWidth = size.Width;
+            bitmap.EndInit();
+            bitmap.Freeze();
+            mImages[name] = bitmap;
+            return bitmap;
+        }
+
+        /// <summary>Releases the images read from the image folder.</summary>
+        public void closeImageFiles()
+        {
+            mImages.Clear();
+        }
+    }
+}

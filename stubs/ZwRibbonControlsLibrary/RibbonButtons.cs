@@ -1,0 +1,53 @@
+/*
+ * Stand-in for the host CAD program's ribbon buttons (assembly ZwRibbonControlsLibrary): plain WPF
+ * buttons that show a small or large image and a label, as the panel preview sets them.
+ */
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace EvnoTec.Controls.ZwRibbon
+{
+    public class RibbonButton : Button
+    {
+        private readonly Image mImage = new Image { Stretch = Stretch.None };
+        private readonly TextBlock mLabel = new TextBlock { HorizontalAlignment = HorizontalAlignment.Center };
+        private ImageSource mSmall;
+        private ImageSource mLarge;
+
+        public RibbonButton()
+        {
+            var panel = new StackPanel();
+            panel.Children.Add(mImage);
+            panel.Children.Add(mLabel);
+            Content = panel;
+        }
+
+        public string Label
+        {
+            get { return mLabel.Text; }
+            set { mLabel.Text = value; }
+        }
+
+        public ImageSource SmallImageSource
+        {
+            get { return mSmall; }
+            set { mSmall = value; mImage.Source = mLarge ?? value; }
+        }
+
+        public ImageSource LargeImageSource
+        {
+            get { return mLarge; }
+            set { mLarge = value; mImage.Source = value ?? mSmall; }
+        }
+    }
+
+    /// <summary>A ribbon button with a drop-down arrow beside its image and label.</summary>
+    public class RibbonSplitButton : RibbonButton
+    {
+        public RibbonSplitButton()
+        {
+            ((StackPanel)Content).Children.Add(new TextBlock { Text = "\u25BE", HorizontalAlignment = HorizontalAlignment.Center });
+        }
+    }
+}
