@@ -7,7 +7,6 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using ZcUd;
-using ZcBase;
 using ZwRibbonBase;
 using ZwRibbonControls;
 

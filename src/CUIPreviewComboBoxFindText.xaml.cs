@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using SollaTro;
-using SollaTro.Command;
 using ZwRibbonBase;
 using EvnoTec.Controls.ZwRibbon;
 

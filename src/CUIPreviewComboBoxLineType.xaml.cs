@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvnoTec.Controls.ZwRibbon;
 using SollaTro;
-using SollaTro.Command;
 using ZwRibbonBase;
 
 namespace SollaTro

@@ -1,5 +1,4 @@
 using SollaTro;
-using SollaTro.Command;
 using ZwRibbonBase;
 using EvnoTec.Controls.ZwRibbon;
 using System.Windows.Controls;

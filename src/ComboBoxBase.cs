@@ -4,10 +4,7 @@ using System.Windows.Controls.Primitives;
 
 namespace SollaTro
 {
-    public class ComboBoxBase : ComboBox
+    public partial class ComboBoxBase : ComboBox
     {
-        public ComboBoxBase()
-            : base()
-        { }
     }
 }

@@ -1,11 +1,12 @@
 using System;
 using System.Windows.Input;
 using System.Windows;
+using System.Windows.Controls;
 using ZwRibbonBase;
 
 namespace SollaTro
 {
-    public partial class ComboBoxBase : RenraNix, IZwWpfMsg
+    public partial class ComboBoxBase : IZwWpfMsg
     {
 
         #region mOverCommand

@@ -9,7 +9,6 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using ZcUd;
-using ZcBase;
 using ZwRibbonControls;
 
 namespace SollaTro

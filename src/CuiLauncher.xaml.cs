@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SollaTro;
-using SollaTro.Command;
 using ZwRibbonBase;
 using ZwRibbonControls;
 using EvnoTec.Controls.ZwRibbon;

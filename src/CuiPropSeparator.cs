@@ -3,7 +3,6 @@
  */
 using System.Windows.Controls;
 using ZwRibbonBase;
-using ZwRibbonBase.CustomItem;
 
 namespace SollaTro
 {

@@ -7,17 +7,11 @@
  */
 using System;
 using System.Collections.Generic;
-using ZwUICreator;
 using System.IO;
 using System.Windows.Controls;
 using ZwRibbonBase;
 using System.Windows;
-using ImageMapLib;
-using ZwPrompt;
-using ZwUICreator.UIElement;
-using ZwUICreator.UiItem;
 using System.Windows.Markup;
-using ZwRibbonBase.CustomItem;
 using ZcUd;
 
 namespace SollaTro
@@ -88,6 +82,23 @@ namespace SollaTro
             {EnumContextMenu.CREATERADIOBOX, "ID_CUI3010"},
             { EnumContextMenu.CREATEEXPANDBUTTON, "ID_CUI3418"},
 			{EnumContextMenu.CREATEGROUPSLIST,"ID_CUI3810"},//支持信息
+            {EnumContextMenu.CUI_CMD_RESTORE_CUIX, "ID_CUI3525"},
+            {EnumContextMenu.CUI_CMD_RESET_CUIX, "ID_CUI3526"},
+            {EnumContextMenu.CUI_CMD_UNLOAD_PARTIAL_CUIX, "ID_CUI3535"},
+            {EnumContextMenu.CUI_CMD_NEW_MENU_MACRO_MENU, "ID_CUI3452"},
+            {EnumContextMenu.CUI_CMD_RENAME, "ID_CUI3403"},
+            {EnumContextMenu.CUI_CMD_COPY, "ID_CUI3110"},
+            {EnumContextMenu.CUI_CMD_DUPLICATE_MENU_MACRO_MENU, "ID_CUI3410"},
+            {EnumContextMenu.CUI_CMD_DELETE, "ID_CUI3404"},
+            {EnumContextMenu.CUI_CMD_PASTE, "ID_CUI3539"},
+            {EnumContextMenu.CUI_CMD_LOAD_PARTIAL_CUIX, "ID_CUI3530"},
+            {EnumContextMenu.CUI_CMD_SAVEAS_PARTIAL_CUIX, "ID_CUI3524"},
+            {EnumContextMenu.CUI_CMD_NULL, "ID_CUI3596"},
+            {EnumContextMenu.CUI_CMD_WORKSPACE_DEFINE, "ID_CUI3811"},
+            {EnumContextMenu.CUI_CMD_QUIT_WORKSPACE_DEFINE, "ID_CUI3812"},
+            {EnumContextMenu.CUI_CMD_WORKSPACE_DELETE, "ID_CUI3813"},
+            {EnumContextMenu.CUI_CMD_RIBBONTAB_SELECTORS, "ID_CUI3814"},
+            {EnumContextMenu.CUI_CMD_APPEARANCE, "ID_CUI3815"},
         };
 
         /// <summary>

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Data;
 using ZcUd;
-using ZcBase;
 using ZwRibbonBase;
 using ZwRibbonControls;
 

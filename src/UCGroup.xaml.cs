@@ -47,6 +47,12 @@ namespace SollaTro{
         {
             CmdBtn.Content = CuiResourceUtil.GetString("ID_CUI3003");
             CmdBtn.HorizontalContentAlignment = HorizontalAlignment.Left;
+            BD.ContextMenu = new ContextMenu();
+            BD.ContextMenu.Items.Add(new MenuItem
+            {
+                Header = CuiResourceUtil.GetString(CuiUCHelp.G_CmdString_Map[EnumContextMenu.CUI_CMD_APPEARANCE]),
+                Command = new ZwFrameWorkContextMenuCommand(stackOwner, EnumContextMenu.CUI_CMD_APPEARANCE)
+            });
         }
 
         public void SetData(object Data)

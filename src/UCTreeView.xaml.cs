@@ -6,13 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using EvnoTec.Controls.ZwRibbon;
-using EvnoTec.Controls.ZwRibbon.TitleBar;
-using EvnoTec.Controls.ZwRibbon.Windows;
-using SollaTro.Command;
-using SollaTro.Converters;
 using ZwRibbonBase;
-using EvnoTec.ZwCAD.Runtime;
-using EvnoTec.ZwCAD.DatabaseServices;
 using EvnoTec.ZwCAD.ApplicationServices;
 
 namespace SollaTro
@@ -37,6 +31,7 @@ namespace SollaTro
             ZwRibbonBase.ZwWpfHelp.m_MsgCenter.SubscribeMsg(this, MsgType.CUIMGR_POSTATIVECUI);
             ZwRibbonBase.ZwWpfHelp.m_MsgCenter.SubscribeMsg(this, MsgType.CUIMGR_POSTPREVIEWCUI);
             PreviewMouseRightButtonDown += new MouseButtonEventHandler(UCTreeView_PreviewMouseRightButtonDown);          
+            SelectedItemChanged += (s, e) => m_selected = SelectedItem as ZwTreeViewItem;
         }
 
         public void updateStyle()

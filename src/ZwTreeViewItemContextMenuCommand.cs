@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Windows.Controls;
 using System.Windows.Input;
 using ZcUd;
 
@@ -25,6 +26,17 @@ namespace SollaTro
         #region ICommand成员
 
         public event EventHandler CanExecuteChanged;
+
+        public void Execute(object parameter)
+        {
+            if (null == mCuiCommand)
+                return;
+
+            if (!(parameter is ZwTreeViewItem))
+                return;
+
+            mCuiCommand.Execute(parameter);
+        }
 
         public bool CanExecute(object parameter)
         {
