@@ -4,6 +4,7 @@ using ZcUd;
 
 namespace SollaTro.Tests
 {
+    [Collection("Manager")]
     public class TreeCommandTests
     {
         public TreeCommandTests()
