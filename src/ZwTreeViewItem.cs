@@ -236,7 +236,9 @@ namespace SollaTro
             Database main = dbSet.FirstDatabase;
             if (main != null && !main.IsPartial)
             {
-                main.PartialFiles.RemoveAll(file => string.Equals(Path.GetFullPath(file), Path.GetFullPath(db.CuixFilePathName), StringComparison.OrdinalIgnoreCase));
+                string strMainFolder = Path.GetDirectoryName(main.CuixFilePathName);
+                main.PartialFiles.RemoveAll(file => string.Equals(Path.GetFullPath(Path.Combine(strMainFolder, file)),
+                    Path.GetFullPath(db.CuixFilePathName), StringComparison.OrdinalIgnoreCase));
                 main.Modified = true;
             }
             menuTree.RemoveRoot(this);

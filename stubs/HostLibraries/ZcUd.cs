@@ -326,22 +326,54 @@ namespace ZcUd
 
         public RibbonRoot RibbonRoot { get { return MenuGroup.OfType<RibbonRoot>().FirstOrDefault(); } }
 
-        /// <summary>An empty menu group named CUSTOM with every root of the tree.</summary>
+        /// <summary>
+        /// A menu group named CUSTOM with every root of the tree and a small sample: three commands,
+        /// a workspace, a toolbar, a menu, a ribbon tab with one panel and a keyboard shortcut.
+        /// </summary>
         public void buildDefaultData()
         {
+            MacroGroup macros = new MacroGroup { PropName = "CUSTOM" };
+            foreach (string command in new[] { "Line", "Circle", "Erase" })
+                macros.Add(new MenuMacro { PropName = command, CommandName = command.ToUpperInvariant(), Command = "^C^C_" + command.ToLowerInvariant() });
+            MenuMacro line = (MenuMacro)macros[0], circle = (MenuMacro)macros[1];
+
+            Toolbar toolbar = new Toolbar { PropName = "Draw" };
+            toolbar.Add(CuiMacroRefObject.For<ToolbarButton>(line));
+            toolbar.Add(CuiMacroRefObject.For<ToolbarButton>(circle));
+            toolbar.Add(new ToolbarControl { PropName = "Layer", Control = "LayerControl" });
+            PopMenu menu = new PopMenu { PropName = "Draw" };
+            menu.Add(CuiMacroRefObject.For<PopMenuItem>(line));
+            menu.Add(CuiMacroRefObject.For<PopMenuItem>(circle));
+            RibbonRow row = new RibbonRow { PropName = "Row" };
+            row.Add(CuiMacroRefObject.For<RibbonCommandButton>(line));
+            row.Add(CuiMacroRefObject.For<RibbonCommandButton>(circle));
+            RibbonPanelSource panel = new RibbonPanelSource { PropName = "Draw" };
+            panel.Add(row);
+            RibbonTabSource tab = new RibbonTabSource { PropName = "Home" };
+            tab.Add(new RibbonPanelSourceReference { PropName = panel.PropName, PanelId = panel.UID });
+            WorkspaceConfig workspace = new WorkspaceConfig { PropName = "Drafting" };
+            workspace.Add(new WSToolbar { PropName = toolbar.PropName, RefUID = toolbar.UID });
+            workspace.Add(new WSRibbonTabSourceReference { PropName = tab.PropName, RefUID = tab.UID });
+            MenuAccelerator shortcut = CuiMacroRefObject.For<MenuAccelerator>(line);
+            shortcut.Keys = "CTRL+L";
+
             MenuGroup group = new MenuGroup { PropName = "CUSTOM" };
-            MacroGroupCollection macros = new MacroGroupCollection { PropName = "MacroGroups" };
-            macros.Add(new MacroGroup { PropName = "CUSTOM" });
-            group.Add(macros);
-            group.Add(new WorkspaceRoot { PropName = "Workspaces" });
-            RibbonRoot ribbon = new RibbonRoot { PropName = "Ribbon" };
-            ribbon.Add(new RibbonTabSourceCollection { PropName = "Tabs" });
-            ribbon.Add(new RibbonPanelSourceCollection { PropName = "Panels" });
-            group.Add(ribbon);
-            group.Add(new ToolbarRoot { PropName = "Toolbars" });
-            group.Add(new PopMenuRoot { PropName = "Menus" });
-            group.Add(new AcceleratorRoot { PropName = "Keyboard Shortcuts" });
+            group.Add(Holding(new MacroGroupCollection { PropName = "MacroGroups" }, macros));
+            group.Add(Holding(new WorkspaceRoot { PropName = "Workspaces" }, workspace));
+            group.Add(Holding(new RibbonRoot { PropName = "Ribbon" },
+                Holding(new RibbonTabSourceCollection { PropName = "Tabs" }, tab),
+                Holding(new RibbonPanelSourceCollection { PropName = "Panels" }, panel)));
+            group.Add(Holding(new ToolbarRoot { PropName = "Toolbars" }, toolbar));
+            group.Add(Holding(new PopMenuRoot { PropName = "Menus" }, menu));
+            group.Add(Holding(new AcceleratorRoot { PropName = "Keyboard Shortcuts" }, shortcut));
             MenuGroup = group;
+        }
+
+        private static CuiObjectContainer Holding(CuiObjectContainer container, params CuiObject[] items)
+        {
+            foreach (CuiObject item in items)
+                container.Add(item);
+            return container;
         }
 
         /// <summary>Saves the tree to path; saving to the file's own path clears Modified.</summary>

@@ -198,7 +198,7 @@ namespace ZwRibbonBase
     /// </summary>
     public class CResourceCenter
     {
-        private static readonly string[] StringLibraries = { "SollaTroRes.dll", "ZcUdRes.dll", "RibbonControlRes.dll" };
+        private static readonly string[] StringLibraries = { "SollaTroRes.dll" };
         private static readonly string[] IconLibraries = { "RibbonIconDark.dll", "RibbonIconLight.dll" };
 
         public IResource CreateResourceLibrary(string sPath, bool bStrings, string sName)
