@@ -191,21 +191,24 @@ namespace ZcUd
             mItems.Insert(index, obj);
         }
 
-        /// <summary>The node that obj becomes here (a copy, or a reference to it); null if it has no place here.</summary>
-        protected virtual CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        /// <summary>
+        /// The node that obj becomes here: obj itself when a copy of it belongs here, a new
+        /// reference to it, or null when it has no place here.
+        /// </summary>
+        protected virtual CuiObject MakeChild(CuiObject obj)
         {
             return null;
         }
 
-        /// <summary>A copy of obj when it is of one of the given kinds.</summary>
-        protected static CuiObject CopyOf(CuiObject obj, bool bKeepIds, params Type[] kinds)
+        /// <summary>obj when it is of one of the given kinds, else null.</summary>
+        protected static CuiObject OfKind(CuiObject obj, params Type[] kinds)
         {
-            return kinds.Contains(obj.GetType()) ? obj.Copy(bKeepIds) : null;
+            return kinds.Contains(obj.GetType()) ? obj : null;
         }
 
         public override bool canInsertCuiObject(CuiObject obj, bool bDragOnly)
         {
-            return obj != null && MakeChild(obj, true) != null;
+            return obj != null && MakeChild(obj) != null;
         }
 
         /// <summary>
@@ -217,9 +220,11 @@ namespace ZcUd
         {
             if (obj == null)
                 return false;
-            CuiObject child = MakeChild(obj, (op & CuiMenuCmdOp.CuiCMO_Docoptype) != 0);
+            CuiObject child = MakeChild(obj);
             if (child == null)
                 return false;
+            if (child == obj)
+                child = obj.Copy((op & CuiMenuCmdOp.CuiCMO_Docoptype) != 0);
             int index = mItems.IndexOf(posObj);
             Insert(index < 0 ? mItems.Count : (bBefore ? index : index + 1), child);
             if (bImport && Database != null && obj.Database != null && obj.Database != Database)

@@ -84,9 +84,9 @@ namespace ZcUd
 
     public class MacroGroupCollection : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(MacroGroup));
+            return OfKind(obj, typeof(MacroGroup));
         }
     }
 
@@ -100,9 +100,9 @@ namespace ZcUd
             return this.OfType<MenuMacro>().FirstOrDefault(m => m.UID == macroId);
         }
 
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(MenuMacro));
+            return OfKind(obj, typeof(MenuMacro));
         }
     }
 
@@ -230,16 +230,16 @@ namespace ZcUd
 
     public class WorkspaceRoot : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(WorkspaceConfig));
+            return OfKind(obj, typeof(WorkspaceConfig));
         }
     }
 
     /// <summary>A workspace: the toolbars, menus and ribbon tabs it shows.</summary>
     public class Workspace : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
             if (obj is Toolbar)
                 return new WSToolbar { PropName = obj.PropName, RefUID = obj.UID };
@@ -247,7 +247,7 @@ namespace ZcUd
                 return new WSPop { PropName = obj.PropName, RefUID = obj.UID };
             if (obj is RibbonTabSource)
                 return new WSRibbonTabSourceReference { PropName = obj.PropName, RefUID = obj.UID };
-            return CopyOf(obj, bKeepIds, typeof(WSToolbar), typeof(WSPop), typeof(WSRibbonTabSourceReference));
+            return OfKind(obj, typeof(WSToolbar), typeof(WSPop), typeof(WSRibbonTabSourceReference));
         }
     }
 
@@ -288,28 +288,28 @@ namespace ZcUd
 
     public class RibbonPanelSourceCollection : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(RibbonPanelSource));
+            return OfKind(obj, typeof(RibbonPanelSource));
         }
     }
 
     public class RibbonTabSourceCollection : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(RibbonTabSource));
+            return OfKind(obj, typeof(RibbonTabSource));
         }
     }
 
     /// <summary>A ribbon tab: references to the panels it shows.</summary>
     public class RibbonTabSource : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
             if (obj is RibbonPanelSource)
                 return new RibbonPanelSourceReference { PropName = obj.PropName, PanelId = obj.UID };
-            return CopyOf(obj, bKeepIds, typeof(RibbonPanelSourceReference));
+            return OfKind(obj, typeof(RibbonPanelSourceReference));
         }
     }
 
@@ -322,9 +322,9 @@ namespace ZcUd
     /// <summary>A ribbon panel: its rows.</summary>
     public class RibbonPanelSource : CuiObjectContainer, ICuiPanelPreview
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(RibbonRow), typeof(DialogBoxLauncher));
+            return OfKind(obj, typeof(RibbonRow), typeof(DialogBoxLauncher));
         }
     }
 
@@ -344,11 +344,11 @@ namespace ZcUd
         [Browsable(false)]
         public RibbonPanelSource RibbonPanelSource { get { return PanelOf.Find(this); } }
 
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
             if (obj is MenuMacro)
                 return CuiMacroRefObject.For<RibbonCommandButton>((MenuMacro)obj);
-            return CopyOf(obj, bKeepIds, typeof(RibbonCommandButton), typeof(RibbonToggleButton), typeof(RibbonSplitButton),
+            return OfKind(obj, typeof(RibbonCommandButton), typeof(RibbonToggleButton), typeof(RibbonSplitButton),
                 typeof(RibbonSeparator), typeof(RibbonControl), typeof(RibbonGalleryControl));
         }
     }
@@ -387,11 +387,11 @@ namespace ZcUd
         [Browsable(false)]
         public RibbonPanelSource RibbonPanelSource { get { return PanelOf.Find(this); } }
 
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
             if (obj is MenuMacro)
                 return CuiMacroRefObject.For<RibbonCommandButton>((MenuMacro)obj);
-            return CopyOf(obj, bKeepIds, typeof(RibbonCommandButton));
+            return OfKind(obj, typeof(RibbonCommandButton));
         }
     }
 
@@ -424,9 +424,9 @@ namespace ZcUd
 
     public class ToolbarRoot : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(Toolbar));
+            return OfKind(obj, typeof(Toolbar));
         }
     }
 
@@ -439,11 +439,11 @@ namespace ZcUd
         [Browsable(false)]
         public Toolbar PreviewToolbar { get { return this; } }
 
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
             if (obj is MenuMacro)
                 return CuiMacroRefObject.For<ToolbarButton>((MenuMacro)obj);
-            return CopyOf(obj, bKeepIds, typeof(ToolbarButton), typeof(ToolbarFlyout), typeof(ToolbarControl));
+            return OfKind(obj, typeof(ToolbarButton), typeof(ToolbarFlyout), typeof(ToolbarControl));
         }
     }
 
@@ -494,9 +494,9 @@ namespace ZcUd
 
     public class PopMenuRoot : CuiObjectContainer
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
-            return CopyOf(obj, bKeepIds, typeof(PopMenu));
+            return OfKind(obj, typeof(PopMenu));
         }
     }
 
@@ -505,11 +505,11 @@ namespace ZcUd
         [Browsable(false)]
         public bool IsAcceleratorMenu { get; set; }
 
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
             if (obj is MenuMacro)
                 return CuiMacroRefObject.For<PopMenuItem>((MenuMacro)obj);
-            return CopyOf(obj, bKeepIds, typeof(PopMenuItem), typeof(PopMenu));
+            return OfKind(obj, typeof(PopMenuItem), typeof(PopMenu));
         }
     }
 
@@ -520,11 +520,11 @@ namespace ZcUd
     /// <summary>The keyboard shortcuts of a file.</summary>
     public class AcceleratorRoot : CuiObjectContainer, ICuiAcceleratorCollection
     {
-        protected override CuiObject MakeChild(CuiObject obj, bool bKeepIds)
+        protected override CuiObject MakeChild(CuiObject obj)
         {
             if (obj is MenuMacro)
                 return CuiMacroRefObject.For<MenuAccelerator>((MenuMacro)obj);
-            return CopyOf(obj, bKeepIds, typeof(MenuAccelerator));
+            return OfKind(obj, typeof(MenuAccelerator));
         }
     }
 
