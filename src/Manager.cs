@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using ZcUd;
+using ZwRibbonBase;
 
 namespace SollaTro
 {
@@ -51,10 +52,10 @@ namespace SollaTro
             }
         }
 
-        public System.Drawing.Color RibbonListCtrlBkgColor { get { return System.Drawing.Color.FromArgb(66, 75, 86); } }
-        public System.Drawing.Color RibbonListCtrlForgColor { get { return System.Drawing.Color.FromArgb(255, 255, 255); } }
-        public System.Drawing.Color RibbonButtonBorderBkgColor { get { return System.Drawing.Color.FromArgb(110, 117, 125); } }
-        public System.Drawing.Color RibbonButtonBorderHoverHLBkgColor { get { return System.Drawing.Color.FromArgb(82, 92, 103); } }
+        public System.Drawing.Color RibbonListCtrlBkgColor { get { return ZwWpfHelp.mRibbonMenuBkgColor; } }
+        public System.Drawing.Color RibbonListCtrlForgColor { get { return ZwWpfHelp.mRibbonMenuForgColor; } }
+        public System.Drawing.Color RibbonButtonBorderBkgColor { get { return ZwWpfHelp.mRibbonMenuBorderBkgColor; } }
+        public System.Drawing.Color RibbonButtonBorderHoverHLBkgColor { get { return ZwWpfHelp.mRibbonMenuSelectedBkgColor; } }
 
         /// <summary>
         /// 加载主CUIX文件及其部分文件；每个文件首次加载时在UserDataCachePath中保存原始副本
