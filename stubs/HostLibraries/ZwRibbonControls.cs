@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 using System.Windows.Media;
 using ZwRibbonBase;
 
@@ -74,7 +75,10 @@ namespace ZwRibbonControls
 
 namespace ZwRibbonControls.CUIControls
 {
-    /// <summary>A toggle button that wraps a preview control and raises IsCheckedChangeEvent when checked.</summary>
+    /// <summary>
+    /// A toggle button that wraps a preview control and raises IsCheckedChangeEvent when checked. A left
+    /// mouse-down anywhere on it checks it and goes no further, so the control inside never takes it.
+    /// </summary>
     public class CUICustomToggleButton : ToggleButton
     {
         public delegate void IsCheckedChangeHandle(object sender, ZwWpfEventArgs e);
@@ -83,6 +87,7 @@ namespace ZwRibbonControls.CUIControls
         public CUICustomToggleButton()
         {
             Checked += OnChecked;
+            PreviewMouseLeftButtonDown += new MouseButtonEventHandler(OnPreviewMouseLeftButtonDown);
         }
 
         public object objControl
@@ -96,6 +101,13 @@ namespace ZwRibbonControls.CUIControls
         public void UnRegistMSG()
         {
             Checked -= OnChecked;
+            PreviewMouseLeftButtonDown -= new MouseButtonEventHandler(OnPreviewMouseLeftButtonDown);
+        }
+
+        private void OnPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            IsChecked = true;
+            e.Handled = true;
         }
 
         private void OnChecked(object sender, RoutedEventArgs e)
