@@ -350,8 +350,12 @@ namespace ZcUd
             menu.Add(CuiMacroRefObject.For<PopMenuItem>(line));
             menu.Add(CuiMacroRefObject.For<PopMenuItem>(circle));
             RibbonRow row = new RibbonRow { PropName = "Row" };
-            row.Add(CuiMacroRefObject.For<RibbonCommandButton>(line));
-            row.Add(CuiMacroRefObject.For<RibbonCommandButton>(circle));
+            foreach (MenuMacro macro in new[] { line, circle })
+            {
+                RibbonCommandButton button = CuiMacroRefObject.For<RibbonCommandButton>(macro);
+                button.ButtonStyle = "TextOnly";
+                row.Add(button);
+            }
             RibbonPanelSource panel = new RibbonPanelSource { PropName = "Draw" };
             panel.Add(row);
             RibbonTabSource tab = new RibbonTabSource { PropName = "Home" };
@@ -381,17 +385,26 @@ namespace ZcUd
             return container;
         }
 
-        /// <summary>Saves the tree to path; saving to the file's own path clears Modified.</summary>
+        /// <summary>
+        /// Saves the tree to path; saving to the file's own path clears Modified and, where the file
+        /// was there, keeps its previous version beside it as name.bak.cuix.
+        /// </summary>
         public FilerStatus write(string path)
         {
             XElement file = new XElement("CuiFile", new XAttribute("Partials", string.Join("|", PartialFiles)), CuiXml.Write(MenuGroup));
+            bool bOwnPath = string.Equals(path, CuixFilePathName, StringComparison.OrdinalIgnoreCase);
+            if (bOwnPath && File.Exists(path))
+                File.Copy(path, Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + ".bak.cuix"), true);
             file.Save(path);
-            if (string.Equals(path, CuixFilePathName, StringComparison.OrdinalIgnoreCase))
+            if (bOwnPath)
                 Modified = false;
             return FilerStatus.ErOk;
         }
 
-        /// <summary>Loads the tree saved at path, which becomes this file's path.</summary>
+        /// <summary>
+        /// Loads the tree saved at path, which becomes this file's path; ErFileNotFound for a file it
+        /// cannot open, ErInvalidFormat for any other that it cannot read.
+        /// </summary>
         public FilerStatus read(string path)
         {
             if (!File.Exists(path))
@@ -406,7 +419,11 @@ namespace ZcUd
                 PartialFiles.Clear();
                 PartialFiles.AddRange(((string)file.Attribute("Partials") ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries));
             }
-            catch (Exception ex) when (ex is FormatException || ex is System.Xml.XmlException || ex is InvalidOperationException)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                return FilerStatus.ErFileNotFound;
+            }
+            catch (Exception)
             {
                 return FilerStatus.ErInvalidFormat;
             }

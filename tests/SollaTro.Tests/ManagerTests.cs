@@ -23,6 +23,8 @@ namespace SollaTro.Tests
 
                 Manager manager = Manager.GetManager();
                 Assert.False(manager.LoadCuix(folder.File("missing.cuix")));
+                File.WriteAllText(folder.File("leaf.cuix"), "<CuiFile><MenuMacro><MenuMacro /></MenuMacro></CuiFile>");
+                Assert.False(manager.LoadCuix(folder.File("leaf.cuix")));
                 Assert.True(manager.LoadCuix(folder.File(name + ".cuix")));
                 try
                 {

@@ -47,15 +47,21 @@ namespace SollaTro.Tests
         }
 
         [Fact]
-        public void RestoreIsEnabledOnlyWithABackupBesideTheFile()
+        public void SavingOverTheFileEnablesRestoreOfTheVersionBefore()
         {
             using (TempFolder folder = new TempFolder())
             {
                 Database db = SavedDatabase(folder, "main");
                 Assert.True(new RestorCUIXMenuCmd(db.MenuGroup).IsDisable);
 
-                File.Copy(db.CuixFilePathName, folder.File("main.bak.cuix"));
+                db.MenuGroup.PropName = "CHANGED";
+                db.Modified = true;
+                Assert.Equal(eCuixSave.kComplete, ((DatabaseSet)db.DatabaseSetContext).saveToCuix());
                 Assert.False(new RestorCUIXMenuCmd(db.MenuGroup).IsDisable);
+
+                Database before = new Database(null);
+                Assert.Equal(FilerStatus.ErOk, before.read(folder.File("main.bak.cuix")));
+                Assert.Equal("CUSTOM", before.MenuGroupName);
             }
         }
 
