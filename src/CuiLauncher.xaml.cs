@@ -71,6 +71,7 @@ namespace SollaTro
                                 var frmtest = new ZwFrmCUI(mhWndParent);
                                 var nIndex = (int)lParam;
                                 frmtest.Init(Manager.GetManager(), nIndex);
+                                frmtest.updateStyle();
                                 EvnoTec.ZwCAD.ApplicationServices.Application.ShowModelessDialog((System.Windows.Forms.Form)frmtest);
                             }
                             catch (System.Exception ex)

@@ -34,6 +34,16 @@ namespace SollaTro
             this.Controls.AddRange(new Control[] { labMessage, btnYes, btnNo });
             this.AcceptButton = btnNo;
             this.CancelButton = btnNo;
+            this.FormClosing += new FormClosingEventHandler(ZwFrmExit_FormClosing);
+        }
+
+        /// <summary>
+        /// 只回答是或否：以其它方式关闭（标题栏关闭、Alt+F4）即为否
+        /// </summary>
+        void ZwFrmExit_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (this.DialogResult != DialogResult.Yes)
+                this.DialogResult = DialogResult.No;
         }
     }
 }
