@@ -42,6 +42,8 @@ namespace SollaTro
             m_MsgCenter.SubscribeMsg(this, (MsgType)eRibbonMsg.CUISTRUCT_CHANGE);
             m_MsgCenter.SubscribeMsg(this, MsgType.RibbonTree_WorkSpace_DEFINE);
             m_MsgCenter.SubscribeMsg(this, MsgType.RibbonTree_WorkSpace_DEFINE_QUIT);
+            m_MsgCenter.SubscribeMsg(this, (MsgType)eRibbonMsg.ACCELERATOR_CHANGE);
+            m_MsgCenter.SubscribeMsg(this, MsgType.RibbonTree_ACCELERATOR_RIGHT_IMAGEANDBUTTON_UPDATE);
         }
 
         public IntPtr MainFrameHwnd { get; set; }
@@ -121,11 +123,19 @@ namespace SollaTro
                     acceleratorList.Items.Add(new ListBoxItem { Content = accelerator });
             }
 
-            m_MsgCenter.SendMessage(this, null, (MsgType)eRibbonMsg.OBJECT_SELECTCHANGE, obj, null);
-            m_MsgCenter.SendMessage(this, null, (MsgType)eRibbonMsg.INFORMATION_SET, obj, null);
+            ShowInPanels(obj);
             if (obj is ICuiCommand)
                 m_MsgCenter.SendMessage(this, null, (MsgType)eRibbonMsg.COMMAND_SELECT, obj, null);
             m_MsgCenter.SendMessage(this, null, MsgType.CUI_MSG_TOOLBAR_PREVIEW_UPDATE, obj, null);
+        }
+
+        /// <summary>
+        /// 右侧特性及说明显示obj
+        /// </summary>
+        private void ShowInPanels(object obj)
+        {
+            m_MsgCenter.SendMessage(this, null, (MsgType)eRibbonMsg.OBJECT_SELECTCHANGE, obj, null);
+            m_MsgCenter.SendMessage(this, null, (MsgType)eRibbonMsg.INFORMATION_SET, obj, null);
         }
 
         /// <summary>
@@ -210,6 +220,8 @@ namespace SollaTro
             m_MsgCenter.UnSubscribeMsg(this, (MsgType)eRibbonMsg.CUISTRUCT_CHANGE);
             m_MsgCenter.UnSubscribeMsg(this, MsgType.RibbonTree_WorkSpace_DEFINE);
             m_MsgCenter.UnSubscribeMsg(this, MsgType.RibbonTree_WorkSpace_DEFINE_QUIT);
+            m_MsgCenter.UnSubscribeMsg(this, (MsgType)eRibbonMsg.ACCELERATOR_CHANGE);
+            m_MsgCenter.UnSubscribeMsg(this, MsgType.RibbonTree_ACCELERATOR_RIGHT_IMAGEANDBUTTON_UPDATE);
             menuTree.UnInit();
             groupPreview.UnInit();
             toolbarPreview.unInit();
@@ -258,6 +270,20 @@ namespace SollaTro
                     break;
                 case MsgType.RibbonTree_WorkSpace_DEFINE_QUIT:
                     mDefineWorkspace = null;
+                    break;
+                case (MsgType)eRibbonMsg.ACCELERATOR_CHANGE:
+                    // 重新显示改过按键的快捷键行
+                    foreach (ListBoxItem lbItem in acceleratorList.Items)
+                    {
+                        if (lbItem.Content == wParam)
+                        {
+                            lbItem.Content = null;
+                            lbItem.Content = wParam;
+                        }
+                    }
+                    break;
+                case MsgType.RibbonTree_ACCELERATOR_RIGHT_IMAGEANDBUTTON_UPDATE:
+                    ShowInPanels(wParam);
                     break;
                 default:
                     break;
