@@ -225,6 +225,17 @@ namespace SollaTro
             }
         }
 
+        /// <summary>
+        /// 节点是否仍在本树中（离开树的节点不再被查找）
+        /// </summary>
+        private bool IsInTree(ZwTreeViewItem item)
+        {
+            DependencyObject node = item;
+            while (node is ZwTreeViewItem)
+                node = (node as ZwTreeViewItem).Parent;
+            return node == this;
+        }
+
         #region IZwWpfMsg
         void IZwWpfMsg.SendMessage(object sender, object oTarget, MsgType nId, object wParam, object lParam)
         {
@@ -362,6 +373,7 @@ namespace SollaTro
                     break;
                 case MsgType.UITREE_SEARCH:
                     {
+                        m_Items.RemoveAll(item => !IsInTree(item));
                         if (m_Items.Count == 0)
                             return;
                         bool bIsNextSearch = (bool)lParam;
@@ -369,7 +381,7 @@ namespace SollaTro
                             return;
                         string search = wParam.ToString();
                         ZwTreeViewItem SelectedItem = m_selected;
-                        if (SelectedItem == null)
+                        if (SelectedItem == null || !IsInTree(SelectedItem))
                         {
                             SelectedItem = m_Items[0];
                         }

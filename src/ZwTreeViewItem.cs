@@ -27,12 +27,12 @@ namespace SollaTro
             obj.CuiObjectEntityNode = this;
             Header = obj.PropName ?? obj.Name;
             HeaderTemplate = HeaderWithIcon;
+            ZwWpfHelp.m_MsgCenter.SendMessage(this, null, MsgType.UITREE_ADD, this, null);
             foreach (CuiObject child in Children(obj))
                 Items.Add(new ZwTreeViewItem(child));
 
             ContextMenu = new ContextMenu();
             ContextMenu.Opened += ContextMenu_Opened;
-            ZwWpfHelp.m_MsgCenter.SendMessage(this, null, MsgType.UITREE_ADD, this, null);
         }
 
         /// <summary>
