@@ -45,7 +45,6 @@ namespace ZcUd
     }
 
     /// <summary>One node of a customization file's tree.</summary>
-    [TypeConverter(typeof(CuiObjectConverter))]
     public class CuiObject : ICuiInformation
     {
         private Database mDatabase;
@@ -81,10 +80,6 @@ namespace ZcUd
         /// <summary>The editor's node that shows this object.</summary>
         [Browsable(false), XmlIgnore]
         public object CuiObjectEntityNode { get; set; }
-
-        /// <summary>Properties that CuiAttributeHelper made read-only for this object.</summary>
-        [Browsable(false)]
-        public HashSet<string> ReadOnlyProperties { get; } = new HashSet<string>();
 
         [Browsable(false)]
         public bool IsContainer { get { return this is CuiObjectContainer; } }
@@ -140,23 +135,6 @@ namespace ZcUd
         public override string ToString()
         {
             return PropName;
-        }
-    }
-
-    /// <summary>Gives the property grid an object's properties, read-only where the object says so.</summary>
-    internal class CuiObjectConverter : TypeConverter
-    {
-        public override bool GetPropertiesSupported(ITypeDescriptorContext context)
-        {
-            return true;
-        }
-
-        public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
-        {
-            CuiObject obj = (CuiObject)value;
-            return new PropertyDescriptorCollection(TypeDescriptor.GetProperties(value, attributes).Cast<PropertyDescriptor>()
-                .Select(p => obj.ReadOnlyProperties.Contains(p.Name) ? TypeDescriptor.CreateProperty(p.ComponentType, p, ReadOnlyAttribute.Yes) : p)
-                .ToArray());
         }
     }
 

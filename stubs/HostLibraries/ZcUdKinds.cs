@@ -69,7 +69,6 @@ namespace ZcUd
         public string MenuGroupName
         {
             get { return PropName; }
-            set { PropName = value; }
         }
 
         [Browsable(false)]
@@ -484,8 +483,6 @@ namespace ZcUd
     {
         public CuiToolBarControl(ToolbarControl owner)
         {
-            if (owner != null)
-                Control = owner.Control;
         }
 
         [DisplayName("ZcUd_PropControl_DisplayName"), Category("IDPC_GENERAL_NAME")]

@@ -2,7 +2,6 @@
  * Stand-in for the host CAD program's customization data library (ZcUd), continued: the menu
  * command base, the resource helpers and the builder of ribbon panel previews.
  */
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Controls;
 using ZwRibbonBase;
@@ -28,32 +27,26 @@ namespace ZcUd
 
     public static class CuiAttributeHelper
     {
-        /// <summary>Makes the named property of obj read-only in the property grid, where obj has it.</summary>
+        /// <summary>
+        /// Makes the named property of obj read-only in the property grid. A plain stand-in: the
+        /// properties the editor names exist on no stand-in type, so there is nothing to change.
+        /// </summary>
         public static void SetPropertyReadOnly(object obj, string sPropName, bool bReadOnly)
         {
-            CuiObject cuiObj = obj as CuiObject;
-            if (cuiObj == null || TypeDescriptor.GetProperties(cuiObj)[sPropName] == null)
-                return;
-            if (bReadOnly)
-                cuiObj.ReadOnlyProperties.Add(sPropName);
-            else
-                cuiObj.ReadOnlyProperties.Remove(sPropName);
         }
     }
 
     /// <summary>The library's strings; the stand-in answers each id with the id itself.</summary>
     public static class DbResourceUtil
     {
-        public static string OemProductName { get; private set; }
-
         public static string GetString(string sId)
         {
             return sId;
         }
 
+        /// <summary>Gives the library the host's product name; a plain stand-in that keeps none.</summary>
         public static void SetOemProductName(string sName)
         {
-            OemProductName = sName;
         }
     }
 
@@ -98,7 +91,7 @@ namespace ZcUd
             foreach (CuiObject row in panelSource.OfType<RibbonRow>())
             {
                 StackPanel rowPanel = new StackPanel { Orientation = Orientation.Horizontal };
-                ZcRi.ZwWpfElement rowElm = new ZcRi.ZwWpfElement(row.UID, EnumControlType.StackPanel, panelElm, rowPanel) { Data = row };
+                ZcRi.ZwWpfElement rowElm = new ZcRi.ZwWpfElement(row.UID, EnumControlType.StackPanel, panelElm, rowPanel);
                 foreach (CuiObject item in (RibbonRow)row)
                 {
                     IWPFElement element = ControlFactory.createElement(item, rowElm);

@@ -308,8 +308,6 @@ namespace ZwRibbonBase
     public interface IWPFElement
     {
         FrameworkElement FrameworkElm { get; }
-        object Data { get; set; }
-        IWPFElement ParentElement { get; }
     }
 
     /// <summary>A small toggle button for the image list; raises IsCheckedChangeEvent when checked.</summary>
@@ -382,7 +380,6 @@ namespace ZwRibbonBase
         public bool IsModified { get; set; }
         public Color LayerColor { get; set; }
         public string LayerName { get; set; }
-        public override string ToString() { return LayerName; }
     }
 
     public class LayerMetaInfo

@@ -4,7 +4,6 @@
  * colour scheme, the resource strings, the preview controls, the frame elements of the panel
  * preview and the host's modeless dialog call.
  */
-using System;
 using System.Configuration;
 using System.Diagnostics;
 using System.Windows;
@@ -52,24 +51,13 @@ namespace ZwRibbonControls
         }
     }
 
-    /// <summary>A text box that shows a number kept between Minimum and Maximum.</summary>
+    /// <summary>The ribbon's number box: a plain text box that keeps the settings the preview gives it.</summary>
     public class NumericSpinnerControl : TextBox
     {
-        private double mValue;
-
         public double Maximum { get; set; }
         public double Minimum { get; set; }
         public int Precision { get; set; }
-
-        public double Value
-        {
-            get { return mValue; }
-            set
-            {
-                mValue = Math.Max(Minimum, Math.Min(Maximum, value));
-                Text = mValue.ToString("F" + Precision);
-            }
-        }
+        public double Value { get; set; }
     }
 }
 
@@ -125,11 +113,9 @@ namespace ZcRi
     {
         public ZwWpfElement(string uid, EnumControlType ctrlType, IWPFElement parentElm, FrameworkElement frameworkElm)
         {
-            ParentElement = parentElm;
             FrameworkElm = frameworkElm;
         }
 
-        public IWPFElement ParentElement { get; private set; }
         public FrameworkElement FrameworkElm { get; private set; }
         public object Data { get; set; }
     }

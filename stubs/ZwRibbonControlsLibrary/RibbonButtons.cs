@@ -12,8 +12,6 @@ namespace EvnoTec.Controls.ZwRibbon
     {
         private readonly Image mImage = new Image { Stretch = Stretch.None };
         private readonly TextBlock mLabel = new TextBlock { HorizontalAlignment = HorizontalAlignment.Center };
-        private ImageSource mSmall;
-        private ImageSource mLarge;
 
         public RibbonButton()
         {
@@ -31,23 +29,19 @@ namespace EvnoTec.Controls.ZwRibbon
 
         public ImageSource SmallImageSource
         {
-            get { return mSmall; }
-            set { mSmall = value; mImage.Source = mLarge ?? value; }
+            get { return mImage.Source; }
+            set { mImage.Source = value; }
         }
 
         public ImageSource LargeImageSource
         {
-            get { return mLarge; }
-            set { mLarge = value; mImage.Source = value ?? mSmall; }
+            get { return mImage.Source; }
+            set { mImage.Source = value; }
         }
     }
 
-    /// <summary>A ribbon button with a drop-down arrow beside its image and label.</summary>
+    /// <summary>A ribbon button that heads a list of buttons.</summary>
     public class RibbonSplitButton : RibbonButton
     {
-        public RibbonSplitButton()
-        {
-            ((StackPanel)Content).Children.Add(new TextBlock { Text = "\u25BE", HorizontalAlignment = HorizontalAlignment.Center });
-        }
     }
 }

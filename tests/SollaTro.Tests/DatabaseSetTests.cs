@@ -54,7 +54,7 @@ namespace SollaTro.Tests
             {
                 DatabaseSet set = new DatabaseSet();
                 bool exists;
-                set.createDatabase("main", out exists).MenuGroup.MenuGroupName = "SAVED";
+                set.createDatabase("main", out exists).MenuGroup.PropName = "SAVED";
                 string file = folder.File("main.cuix");
 
                 Assert.Equal(eCuixSave.kNoDatabase, set.saveToCuix(file, "other", true));
@@ -105,7 +105,7 @@ namespace SollaTro.Tests
             bool exists;
             Database first = set.createDatabase("first", out exists);
             Database last = set.createDatabase("last", out exists);
-            last.MenuGroup.MenuGroupName = "LAST";
+            last.MenuGroup.PropName = "LAST";
             set.addDatabase("empty", new Database(set));
 
             Assert.Equal(new[] { "CUSTOM", "LAST" }, set.getMenuGroupNames());
