@@ -37,7 +37,7 @@ namespace SollaTro
             BtnApply.Content = CuiResourceUtil.GetString("ID_CUI3821");
             acceleratorList.ContextMenu = ListMenu.Create(acceleratorList, command => new ZwAcceleratorContextMenuCommand(command),
                 new AcceleratorDeleteMenuCommand(acceleratorList));
-            menuTree.treeView.SelectedItemChanged += treeView_SelectedItemChanged;
+            menuTree.treeView.SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(treeView_SelectedItemChanged);
             m_MsgCenter.SubscribeMsg(this, (MsgType)eRibbonMsg.DATABASE_MODIFY);
             m_MsgCenter.SubscribeMsg(this, (MsgType)eRibbonMsg.CUISTRUCT_CHANGE);
             m_MsgCenter.SubscribeMsg(this, MsgType.RibbonTree_WorkSpace_DEFINE);
@@ -120,7 +120,11 @@ namespace SollaTro
             {
                 acceleratorList.Items.Clear();
                 foreach (CuiObject accelerator in (AcceleratorRoot)obj)
-                    acceleratorList.Items.Add(new ListBoxItem { Content = accelerator });
+                {
+                    ListBoxItem lbItem = new ListBoxItem();
+                    lbItem.Content = accelerator;
+                    acceleratorList.Items.Add(lbItem);
+                }
             }
 
             ShowInPanels(obj);

@@ -19,6 +19,8 @@ namespace SollaTro
         private CWpfMessageCenter m_MsgCenter = ZwWpfHelp.m_MsgCenter;
         private DatabaseSet mDatabaseSet;
         private Point mStartDragpoint;
+        private ListBoxItem mRenameItem;
+        private CuiObject mRenameObject;
 
         public UCCommand()
         {
@@ -48,10 +50,16 @@ namespace SollaTro
 
         private ListBoxItem NewRow(CuiObject obj)
         {
-            ListBoxItem lbItem = new ListBoxItem { Content = obj };
-            lbItem.PreviewMouseLeftButtonDown += (s, e) => mStartDragpoint = e.GetPosition(null);
-            lbItem.PreviewMouseMove += lbItem_PreviewMouseMove;
+            ListBoxItem lbItem = new ListBoxItem();
+            lbItem.Content = obj;
+            lbItem.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(lbItem_PreviewMouseLeftButtonDown);
+            lbItem.PreviewMouseMove += new MouseEventHandler(lbItem_PreviewMouseMove);
             return lbItem;
+        }
+
+        private void lbItem_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            mStartDragpoint = e.GetPosition(null);
         }
 
         private void lbItem_PreviewMouseMove(object sender, MouseEventArgs e)
@@ -110,16 +118,28 @@ namespace SollaTro
             if (obj == null)
                 return false;
 
-            Action done = () => { lbItem.Content = obj; lbItem.ClearValue(ContentControl.ContentTemplateProperty); };
+            mRenameItem = lbItem;
+            mRenameObject = obj;
             lbItem.ContentTemplate = null;
-            lbItem.Content = InlineRename.Begin(obj.PropName, strName =>
-            {
-                obj.PropName = strName;
-                obj.ChangeModifiedRev(true);
-                done();
-                m_MsgCenter.SendMessage(this, null, (MsgType)eRibbonMsg.CUISTRUCT_CHANGE, obj, null);
-            }, done);
+            lbItem.Content = InlineRename.Begin(obj.PropName, new Action<string>(RenameCommand), new Action(EndRenameCommand));
             return true;
+        }
+
+        private void RenameCommand(string strName)
+        {
+            mRenameObject.PropName = strName;
+            mRenameObject.ChangeModifiedRev(true);
+            EndRenameCommand();
+            m_MsgCenter.SendMessage(this, null, (MsgType)eRibbonMsg.CUISTRUCT_CHANGE, mRenameObject, null);
+        }
+
+        /// <summary>
+        /// 结束重命名：行重新显示命令
+        /// </summary>
+        private void EndRenameCommand()
+        {
+            mRenameItem.Content = mRenameObject;
+            mRenameItem.ClearValue(ContentControl.ContentTemplateProperty);
         }
 
         public bool duplicateCommand(ListBoxItem lbItem)
@@ -160,17 +180,26 @@ namespace SollaTro
         public static ContextMenu Create(ListBox listBox, Func<CuiObjectMenuCommand, ICommand> wrap, params CuiObjectMenuCommand[] commands)
         {
             ContextMenu menu = new ContextMenu();
+            menu.Tag = listBox;
             foreach (CuiObjectMenuCommand command in commands)
             {
-                menu.Items.Add(new MenuItem { Header = command.Header, Command = wrap(command) });
+                MenuItem menuItem = new MenuItem();
+                menuItem.Header = command.Header;
+                menuItem.Command = wrap(command);
+                menu.Items.Add(menuItem);
             }
-            menu.Opened += (s, e) =>
-            {
-                object row = listBox.SelectedItem ?? new ListBoxItem();
-                foreach (MenuItem item in menu.Items)
-                    item.CommandParameter = row;
-            };
+            menu.Opened += new RoutedEventHandler(menu_Opened);
             return menu;
+        }
+
+        private static void menu_Opened(object sender, RoutedEventArgs e)
+        {
+            ContextMenu menu = sender as ContextMenu;
+            object row = (menu.Tag as ListBox).SelectedItem;
+            if (row == null)
+                row = new ListBoxItem();
+            foreach (MenuItem item in menu.Items)
+                item.CommandParameter = row;
         }
     }
 }

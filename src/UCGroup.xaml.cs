@@ -47,12 +47,11 @@ namespace SollaTro{
         {
             CmdBtn.Content = CuiResourceUtil.GetString("ID_CUI3003");
             CmdBtn.HorizontalContentAlignment = HorizontalAlignment.Left;
+            MenuItem appearance = new MenuItem();
+            appearance.Header = CuiResourceUtil.GetString(CuiUCHelp.G_CmdString_Map[EnumContextMenu.CUI_CMD_APPEARANCE]);
+            appearance.Command = new ZwFrameWorkContextMenuCommand(stackOwner, EnumContextMenu.CUI_CMD_APPEARANCE);
             BD.ContextMenu = new ContextMenu();
-            BD.ContextMenu.Items.Add(new MenuItem
-            {
-                Header = CuiResourceUtil.GetString(CuiUCHelp.G_CmdString_Map[EnumContextMenu.CUI_CMD_APPEARANCE]),
-                Command = new ZwFrameWorkContextMenuCommand(stackOwner, EnumContextMenu.CUI_CMD_APPEARANCE)
-            });
+            BD.ContextMenu.Items.Add(appearance);
         }
 
         public void SetData(object Data)

@@ -31,7 +31,12 @@ namespace SollaTro
             ZwRibbonBase.ZwWpfHelp.m_MsgCenter.SubscribeMsg(this, MsgType.CUIMGR_POSTATIVECUI);
             ZwRibbonBase.ZwWpfHelp.m_MsgCenter.SubscribeMsg(this, MsgType.CUIMGR_POSTPREVIEWCUI);
             PreviewMouseRightButtonDown += new MouseButtonEventHandler(UCTreeView_PreviewMouseRightButtonDown);          
-            SelectedItemChanged += (s, e) => m_selected = SelectedItem as ZwTreeViewItem;
+            SelectedItemChanged += new RoutedPropertyChangedEventHandler<object>(UCTreeView_SelectedItemChanged);
+        }
+
+        private void UCTreeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            m_selected = SelectedItem as ZwTreeViewItem;
         }
 
         public void updateStyle()

@@ -25,14 +25,14 @@ namespace SollaTro
         {
             Tag = obj;
             obj.CuiObjectEntityNode = this;
-            Header = obj.PropName ?? obj.Name;
+            Header = NodeName;
             HeaderTemplate = HeaderWithIcon;
             ZwWpfHelp.m_MsgCenter.SendMessage(this, null, MsgType.UITREE_ADD, this, null);
             foreach (CuiObject child in Children(obj))
                 Items.Add(new ZwTreeViewItem(child));
 
             ContextMenu = new ContextMenu();
-            ContextMenu.Opened += ContextMenu_Opened;
+            ContextMenu.Opened += new RoutedEventHandler(ContextMenu_Opened);
         }
 
         /// <summary>
@@ -49,16 +49,16 @@ namespace SollaTro
                     FrameworkElementFactory icon = new FrameworkElementFactory(typeof(Image));
                     icon.SetValue(Image.WidthProperty, 16.0);
                     icon.SetValue(FrameworkElement.MarginProperty, new Thickness(0, 0, 4, 0));
-                    icon.SetBinding(Image.SourceProperty, new Binding("Tag")
-                    {
-                        RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(TreeViewItem), 1),
-                        Converter = new TreeViewIconConverter()
-                    });
+                    Binding iconBinding = new Binding("Tag");
+                    iconBinding.RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor, typeof(TreeViewItem), 1);
+                    iconBinding.Converter = new TreeViewIconConverter();
+                    icon.SetBinding(Image.SourceProperty, iconBinding);
                     FrameworkElementFactory text = new FrameworkElementFactory(typeof(TextBlock));
                     text.SetBinding(TextBlock.TextProperty, new Binding());
                     panel.AppendChild(icon);
                     panel.AppendChild(text);
-                    gHeaderTemplate = new DataTemplate { VisualTree = panel };
+                    gHeaderTemplate = new DataTemplate();
+                    gHeaderTemplate.VisualTree = panel;
                 }
                 return gHeaderTemplate;
             }
@@ -81,11 +81,19 @@ namespace SollaTro
         }
 
         /// <summary>
+        /// 节点显示的名称：对象的名称，无名称时为其类型
+        /// </summary>
+        private string NodeName
+        {
+            get { return CuiObj.PropName != null ? CuiObj.PropName : CuiObj.Name; }
+        }
+
+        /// <summary>
         /// 按对象更新节点名称及子节点，保留仍存在对象的节点
         /// </summary>
         public void UpdateNode()
         {
-            Header = CuiObj.PropName ?? CuiObj.Name;
+            Header = NodeName;
             List<ZwTreeViewItem> oldItems = Items.OfType<ZwTreeViewItem>().ToList();
             Items.Clear();
             foreach (CuiObject child in Children(CuiObj))
@@ -141,7 +149,7 @@ namespace SollaTro
                 if (!value || IsRename)
                     return;
                 HeaderTemplate = null;
-                Header = InlineRename.Begin(CuiObj.PropName, Rename, () => { Header = CuiObj.PropName; HeaderTemplate = HeaderWithIcon; });
+                Header = InlineRename.Begin(CuiObj.PropName, new Action<string>(Rename), new Action(EndRename));
             }
         }
 
@@ -149,9 +157,17 @@ namespace SollaTro
         {
             CuiObj.PropName = strName;
             CuiObj.ChangeModifiedRev(true);
-            Header = strName;
-            HeaderTemplate = HeaderWithIcon;
+            EndRename();
             ZwWpfHelp.m_MsgCenter.SendMessage(this, null, MsgType.CUISTRUCT_CHANGE, CuiObj, null);
+        }
+
+        /// <summary>
+        /// 结束重命名：重新显示图标与名称
+        /// </summary>
+        private void EndRename()
+        {
+            Header = CuiObj.PropName;
+            HeaderTemplate = HeaderWithIcon;
         }
 
         private string CuixFile
@@ -269,7 +285,9 @@ namespace SollaTro
                 commands.Add(new CuiObjectRenameMenuCommand());
                 commands.Add(new CuiObjectCopyMenuCommand());
                 commands.Add(new CuiObjectDuplicateMenuCommand());
-                commands.Add(new CuiObjectPasteMenuCommand { IsDisable = !(CuiUCHelp.mCopyNode is CuiObject) });
+                CuiObjectPasteMenuCommand paste = new CuiObjectPasteMenuCommand();
+                paste.IsDisable = !(CuiUCHelp.mCopyNode is CuiObject);
+                commands.Add(paste);
                 if (obj is WorkspaceConfig)
                 {
                     commands.Add(new CuiObjectWorkspaceDefineMenuCommand());
@@ -284,13 +302,12 @@ namespace SollaTro
             ContextMenu.Items.Clear();
             foreach (CuiObjectMenuCommand command in commands)
             {
-                ContextMenu.Items.Add(new MenuItem
-                {
-                    Header = command.Header,
-                    Command = new ZwTreeViewItemContextMenuCommand(command, true),
-                    CommandParameter = this,
-                    IsEnabled = !command.IsDisable
-                });
+                MenuItem menuItem = new MenuItem();
+                menuItem.Header = command.Header;
+                menuItem.Command = new ZwTreeViewItemContextMenuCommand(command, true);
+                menuItem.CommandParameter = this;
+                menuItem.IsEnabled = !command.IsDisable;
+                ContextMenu.Items.Add(menuItem);
             }
         }
     }
@@ -298,33 +315,58 @@ namespace SollaTro
     /// <summary>
     /// 就地重命名的编辑框：回车或失去焦点时确认，Esc取消
     /// </summary>
-    internal static class InlineRename
+    internal class InlineRename
     {
+        private TextBox mBox = new TextBox();
+        private Action<string> mOnCommit;
+        private Action mOnCancel;
+        private bool mbDone = false;
+
+        private InlineRename(string strName, Action<string> onCommit, Action onCancel)
+        {
+            mOnCommit = onCommit;
+            mOnCancel = onCancel;
+            mBox.Text = strName;
+            mBox.MinWidth = 80;
+            mBox.KeyDown += new KeyEventHandler(mBox_KeyDown);
+            mBox.LostKeyboardFocus += new KeyboardFocusChangedEventHandler(mBox_LostKeyboardFocus);
+            mBox.Loaded += new RoutedEventHandler(mBox_Loaded);
+        }
+
         public static TextBox Begin(string strName, Action<string> onCommit, Action onCancel)
         {
-            TextBox box = new TextBox { Text = strName, MinWidth = 80 };
-            bool bDone = false;
-            Action<bool> finish = bCommit =>
+            return new InlineRename(strName, onCommit, onCancel).mBox;
+        }
+
+        private void Finish(bool bCommit)
+        {
+            if (mbDone)
+                return;
+            mbDone = true;
+            if (bCommit && !string.IsNullOrEmpty(mBox.Text))
+                mOnCommit(mBox.Text);
+            else
+                mOnCancel();
+        }
+
+        private void mBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter || e.Key == Key.Escape)
             {
-                if (bDone)
-                    return;
-                bDone = true;
-                if (bCommit && !string.IsNullOrEmpty(box.Text))
-                    onCommit(box.Text);
-                else
-                    onCancel();
-            };
-            box.KeyDown += (s, e) =>
-            {
-                if (e.Key == Key.Enter || e.Key == Key.Escape)
-                {
-                    finish(e.Key == Key.Enter);
-                    e.Handled = true;
-                }
-            };
-            box.LostKeyboardFocus += (s, e) => finish(true);
-            box.Loaded += (s, e) => { box.Focus(); box.SelectAll(); };
-            return box;
+                Finish(e.Key == Key.Enter);
+                e.Handled = true;
+            }
+        }
+
+        private void mBox_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        {
+            Finish(true);
+        }
+
+        private void mBox_Loaded(object sender, RoutedEventArgs e)
+        {
+            mBox.Focus();
+            mBox.SelectAll();
         }
     }
 }
