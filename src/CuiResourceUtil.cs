@@ -107,7 +107,7 @@ namespace SollaTro
         /// <summary>
         /// Follows the same order as the overload above, but the file fallback always uses a fixed
         /// folder name. When that file is also missing, it requests a fixed bitmap resource through
-        /// this same method.
+        /// this same method, unless that resource is the one being looked up.
         /// </summary>
         public static System.Windows.Media.ImageSource GetImageSource(string sID, EnumResourceType eResType, System.Drawing.Size sSize)
         {
@@ -125,7 +125,7 @@ namespace SollaTro
             if (obj == null)
             {
                 obj = GetImageFromFile("ZWCAD", sID, sSize);
-                if (obj == null)
+                if (obj == null && sID != "ZWRC_TB_SMILEY")
                     obj = GetImageSource("ZWRC_TB_SMILEY", EnumResourceType.ResourceTypeBitmap, sSize);
                 if (obj == null)
                     return null;
@@ -226,15 +226,16 @@ namespace SollaTro
                 // The System.Drawing load is used only to read the real format from the file
                 // content, so an icon file with a .bmp extension still goes through the icon
                 // decoder. Other formats leave the result null, and a load failure is swallowed.
-                System.Drawing.Image img = System.Drawing.Image.FromFile(sActualFullPath);
-
-                if (img.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Icon))
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(sActualFullPath))
                 {
-                    ret = GetImageFromFileICO(sActualFullPath, size);
-                }
-                else if (img.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Bmp))
-                {
-                    ret = GetImageFromFileBMP(sActualFullPath);
+                    if (img.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Icon))
+                    {
+                        ret = GetImageFromFileICO(sActualFullPath, size);
+                    }
+                    else if (img.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Bmp))
+                    {
+                        ret = GetImageFromFileBMP(sActualFullPath);
+                    }
                 }
             }
             catch
