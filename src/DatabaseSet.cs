@@ -179,7 +179,7 @@ namespace SollaTro
             }
             catch (Exception ex)
             {
-                return eCuixSave.kAccessDenied;
+                return (ex is UnauthorizedAccessException) ? eCuixSave.kAccessDenied : eCuixSave.kUnkownError;
             }
 
             return eCuixSave.kComplete;
@@ -210,7 +210,7 @@ namespace SollaTro
             }
             catch (Exception ex)
             {
-                return eCuixSave.kAccessDenied;
+                return (ex is UnauthorizedAccessException) ? eCuixSave.kAccessDenied : eCuixSave.kUnkownError;
             }
 
             return eCuixSave.kComplete;

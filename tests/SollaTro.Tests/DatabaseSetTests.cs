@@ -91,6 +91,9 @@ namespace SollaTro.Tests
                 unchanged.Modified = true;
                 unchanged.CuixFilePathName = folder.File("missing/unchanged.cuix");
                 Assert.Equal(eCuixSave.kAccessDenied, set.saveToCuix());
+
+                unchanged.CuixFilePathName = null;
+                Assert.Equal(eCuixSave.kUnkownError, set.saveToCuix());
             }
         }
 
