@@ -93,6 +93,8 @@ namespace SollaTro
             }
             Stream imgStream = new MemoryStream();
             b.Save(imgStream, System.Drawing.Imaging.ImageFormat.Bmp);
+            b.Dispose();
+            imgStream.Position = 0;
             BitmapImage bmp = new BitmapImage();
             bmp.BeginInit();
             bmp.StreamSource = imgStream;
@@ -142,6 +144,8 @@ namespace SollaTro
             }
             Stream imgStream = new MemoryStream();
             b.Save(imgStream, System.Drawing.Imaging.ImageFormat.Bmp);
+            b.Dispose();
+            imgStream.Position = 0;
             BitmapImage bmp = new BitmapImage();
             bmp.BeginInit();
             bmp.StreamSource = imgStream;
@@ -171,6 +175,8 @@ namespace SollaTro
             Bitmap b = System.Drawing.Image.FromHbitmap(img);
             Stream imgStream = new MemoryStream();
             b.Save(imgStream, System.Drawing.Imaging.ImageFormat.Bmp);
+            b.Dispose();
+            imgStream.Position = 0;
             BitmapImage bmp = new BitmapImage();
             bmp.BeginInit();
             bmp.StreamSource = imgStream;
