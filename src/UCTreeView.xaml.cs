@@ -224,7 +224,7 @@ namespace SollaTro
                     else
                     {
                         this.ExpandPanelChildren(item, dbObj);
-                        item.IsExpanded = false;
+                        item.IsExpanded = null != dbObj.CuiObjectEntityNode;
                     }
                 }
             }
