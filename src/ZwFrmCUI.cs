@@ -164,9 +164,7 @@ namespace SollaTro
             {
                 this.DialogResult = DialogResult.Cancel;
             }
-            m_wnd.closeImageFile();
             m_wnd.Saved = true;
-            UnInit();
             Close();
 
         }
