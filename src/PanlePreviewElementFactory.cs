@@ -327,7 +327,7 @@ namespace SollaTro
                     break;
                 case EnumCmdButtonStyle.eTextOnly:
                 case EnumCmdButtonStyle.eImageOnly:
-                    pCtrlCmdBtnCtrl.SmallImageSource = UiCreatorResUtil.GetImageFromFile(data.Database, data.Database.CuixFilePathName, strMacroLargeImage, new Size(16, 16));
+                    pCtrlCmdBtnCtrl.SmallImageSource = UiCreatorResUtil.GetImageFromFile(data.Database, data.Database.CuixFilePathName, strMacroSmallImage, new Size(16, 16));
                     break;
             }
 
@@ -555,7 +555,7 @@ namespace SollaTro
                                     break;
                                 case EnumCmdButtonStyle.eTextOnly:
                                 case EnumCmdButtonStyle.eImageOnly:
-                                    pRbSplitButtonCtrl.SmallImageSource = UiCreatorResUtil.GetImageFromFile(data.Database, data.Database.CuixFilePathName, sLargeImage, size);
+                                    pRbSplitButtonCtrl.SmallImageSource = UiCreatorResUtil.GetImageFromFile(data.Database, data.Database.CuixFilePathName, sSmallImage, size);
                                     break;
                             }
                         }
@@ -606,7 +606,7 @@ namespace SollaTro
                         break;
                     case EnumCmdButtonStyle.eTextOnly:
                     case EnumCmdButtonStyle.eImageOnly:
-                        pCtrlToggleBtnCtrl.SmallImageSource = UiCreatorResUtil.GetImageFromFile(data.Database, data.Database.CuixFilePathName, sLargeImage, size);
+                        pCtrlToggleBtnCtrl.SmallImageSource = UiCreatorResUtil.GetImageFromFile(data.Database, data.Database.CuixFilePathName, sSmallImage, size);
                         break;
                 }
             }
@@ -784,7 +784,7 @@ namespace SollaTro
 
             ColumnDefinition column1 = new ColumnDefinition();
             column1.Width = GridLength.Auto;
-            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(column1);
             grid.ColumnDefinitions.Add(new ColumnDefinition());
 
             // create the image object
@@ -832,7 +832,7 @@ namespace SollaTro
 
             ColumnDefinition column1 = new ColumnDefinition();
             column1.Width = GridLength.Auto;
-            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(column1);
             grid.ColumnDefinitions.Add(new ColumnDefinition());
 
             // create the image object
@@ -880,7 +880,7 @@ namespace SollaTro
 
             ColumnDefinition column1 = new ColumnDefinition();
             column1.Width = GridLength.Auto;
-            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(column1);
             grid.ColumnDefinitions.Add(new ColumnDefinition());
 
             // create the image object
@@ -1164,7 +1164,7 @@ namespace SollaTro
 
             ColumnDefinition column1 = new ColumnDefinition();
             column1.Width = GridLength.Auto;
-            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(column1);
             grid.ColumnDefinitions.Add(new ColumnDefinition());
 
             // create the image object

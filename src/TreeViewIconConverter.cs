@@ -121,7 +121,7 @@ namespace SollaTro
                 {
                     // Upper-casing makes the comparisons case-insensitive, so "Properties" matches
                     // PROPERTIES and gives ZWRC_PROPERTIES.
-                    System.String lwsCommandName = eswObj.CommandName.ToUpper();
+                    System.String lwsCommandName = (null == eswObj.CommandName) ? null : eswObj.CommandName.ToUpper();
                     if (!String.IsNullOrEmpty(lwsCommandName))
                     {
                         if (lwsCommandName.Equals("RIBBON"))

@@ -209,11 +209,14 @@ namespace SollaTro
 
         void PropertyGrid_SelectedObjectsChanged(object sender, EventArgs e)
         {
-            // Keeps the user's sort mode in Tag so PropertyGrid_Paint can restore it. Categorized
+            // Keeps the user's sort mode in Tag so PropertyGrid_Paint can restore it; a Tag that is
+            // already set still holds it from a change that has not been painted yet. Categorized
             // sorting is forced so that the top-level entries are categories and can be reordered.
-            this.PropertyGrid.Tag = this.PropertyGrid.PropertySort;
+            if (null == this.PropertyGrid.Tag)
+                this.PropertyGrid.Tag = this.PropertyGrid.PropertySort;
             this.PropertyGrid.PropertySort = System.Windows.Forms.PropertySort.CategorizedAlphabetical;
 
+            this.PropertyGrid.Paint -= new System.Windows.Forms.PaintEventHandler(PropertyGrid_Paint);
             this.PropertyGrid.Paint += new System.Windows.Forms.PaintEventHandler(PropertyGrid_Paint);
         }
         
@@ -244,9 +247,10 @@ namespace SollaTro
                 System.Windows.Forms.GridItem[] aryItems = gridOrderedList.ToArray();
                 objItemColl.GetType().GetField("entries", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(objItemColl, aryItems);
                 this.PropertyGrid.ExpandAllGridItems();
-                // Restores the sort mode that PropertyGrid_SelectedObjectsChanged stored in Tag.
-                this.PropertyGrid.PropertySort = (System.Windows.Forms.PropertySort)this.PropertyGrid.Tag;
             }
+            // Restores the sort mode that PropertyGrid_SelectedObjectsChanged stored in Tag.
+            this.PropertyGrid.PropertySort = (System.Windows.Forms.PropertySort)this.PropertyGrid.Tag;
+            this.PropertyGrid.Tag = null;
 
             // Detaching here makes the reorder run once for each attach instead of on every
             // repaint.

@@ -250,7 +250,7 @@ namespace SollaTro
             {
                 return;
             }
-            bool canInsert = true;
+            bool canInsert = false;
 
             CuiObject source = getSourceObject(e);
             if (source == null)
@@ -269,6 +269,8 @@ namespace SollaTro
                 button.InvalidateVisual();
                 e.Effects = DragDropEffects.Copy;
             }
+            else
+                e.Effects = DragDropEffects.None;
 
             e.Handled = true;
             base.OnPreviewDragOver(e);
@@ -369,7 +371,7 @@ namespace SollaTro
             {
                 return;
             }
-            bool canInsert = true;
+            bool canInsert = false;
 
             CuiObject source = getSourceObject(e);
             if (source == null)
@@ -388,6 +390,8 @@ namespace SollaTro
                 button.InvalidateVisual();
                 e.Effects = DragDropEffects.Copy;
             }
+            else
+                e.Effects = DragDropEffects.None;
 
             e.Handled = true;
             base.OnPreviewDragOver(e);
