@@ -11,7 +11,7 @@ namespace SollaTro
     /// <summary>
     /// UCButtonImage.xaml 的交互逻辑
     /// </summary>
-    public partial class UCButtonImage : RenraNix, IZwWpfMsg
+    public partial class UCButtonImage : UserControlBase, IZwWpfMsg
     {
         const string STRING_BUTTONIMAGE = "Button Image";
         private CuiMainWnd mParentForm = null;

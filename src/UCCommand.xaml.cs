@@ -14,7 +14,7 @@ namespace SollaTro
     /// 
     /// 命令列表：各文件的命令（菜单宏）及工具栏控件，可拖放到工具栏预览中
     /// </summary>
-    public partial class UCCommand : RenraNix
+    public partial class UCCommand : UserControlBase
     {
         private CWpfMessageCenter m_MsgCenter = ZwWpfHelp.m_MsgCenter;
         private DatabaseSet mDatabaseSet;

@@ -8,7 +8,7 @@ namespace SollaTro{
     /// <summary>
     /// UCGroup.xaml 的交互逻辑
     /// </summary>
-    public partial class UCGroup : RenraNix, IZwWpfMsg
+    public partial class UCGroup : UserControlBase, IZwWpfMsg
     {
         string m_BtnImageString = string.Empty;
         ZwRibbonBase.CWpfMessageCenter m_MsgCenter = ZwRibbonBase.ZwWpfHelp.m_MsgCenter;

@@ -18,7 +18,7 @@ namespace SollaTro
     /// <summary>
     /// UCInfomation.xaml 的交互逻辑
     /// </summary>
-    public partial class UCInfomation : RenraNix, ZwRibbonBase.IZwWpfMsg
+    public partial class UCInfomation : UserControlBase, ZwRibbonBase.IZwWpfMsg
     {
         const string STRING_INFORMATION = "Information";
 

@@ -11,7 +11,7 @@ namespace SollaTro
     /// 
     /// 文件选择框（全部文件或某个文件）、查找按钮及定制树，每个文件一个根节点
     /// </summary>
-    public partial class UCMenuTree : RenraNix
+    public partial class UCMenuTree : UserControlBase
     {
         public UCMenuTree()
         {

@@ -24,7 +24,7 @@ namespace SollaTro
     /// <summary>
     /// UCProperty.xaml 的交互逻辑
     /// </summary>
-    public partial class UCProperty : RenraNix, ZwRibbonBase.IZwWpfMsg
+    public partial class UCProperty : UserControlBase, ZwRibbonBase.IZwWpfMsg
     {
         /// <summary>
         /// The same static message center read by UCInfomation, so both panels publish and

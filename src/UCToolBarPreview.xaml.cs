@@ -11,7 +11,7 @@ using ZcUd;
 
 namespace SollaTro
 {
-    public partial class UCToolBarPreview : RenraNix, IZwWpfMsg
+    public partial class UCToolBarPreview : UserControlBase, IZwWpfMsg
     {
         #region 成员属性
         protected Point mStartDragpoint;

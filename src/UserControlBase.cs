@@ -5,7 +5,7 @@ using System.Windows.Input;
 
 namespace SollaTro
 {
-    public class RenraNix : UserControl
+    public class UserControlBase : UserControl
     {
         public UserControl parentUC { get; set; }
 
