@@ -10,9 +10,9 @@ using System.Windows;
 
 namespace SollaTro
 {
-    public class PanleWpfElement : ZcRi.ZwWpfElement
+    public class PanelWpfElement : ZcRi.ZwWpfElement
     {
-        public PanleWpfElement(string uid, EnumControlType ctrlType, IWPFElement parentElm, FrameworkElement frameworkElm) : base(uid, ctrlType, parentElm, frameworkElm)
+        public PanelWpfElement(string uid, EnumControlType ctrlType, IWPFElement parentElm, FrameworkElement frameworkElm) : base(uid, ctrlType, parentElm, frameworkElm)
         {
         }
 

@@ -80,10 +80,10 @@ namespace SollaTro{
             if (panelSource != null)
             {
                 string uID = panelSource.UID;
-                PanleWpfElement element = new PanleWpfElement(uID, EnumControlType.RICONTROL_PANEL, null, stackOwner);
+                PanelWpfElement element = new PanelWpfElement(uID, EnumControlType.RICONTROL_PANEL, null, stackOwner);
                 element.Data = panelSource;
                 UiCreator creator = new UiCreator(panelSource.Database.DatabaseSetContext);
-                creator.ControlFactory = new PanlePreviewElementFactory();
+                creator.ControlFactory = new PanelPreviewElementFactory();
                 creator.CreatePanels(element, panelSource);
                 element.updateUIStyle();
                 updateStyle();

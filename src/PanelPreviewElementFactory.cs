@@ -11,9 +11,9 @@ using ZwRibbonControls.CUIControls;
 
 namespace SollaTro
 {
-    class PanlePreviewElementFactory : IRibbonElementFactory
+    class PanelPreviewElementFactory : IRibbonElementFactory
     {
-        public PanlePreviewElementFactory()
+        public PanelPreviewElementFactory()
         {
 
         }
