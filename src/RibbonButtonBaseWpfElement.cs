@@ -60,7 +60,7 @@ namespace SollaTro
 
     [System.Windows.Data.ValueConversion(typeof(ZwRibbonBase.LineWeightInfo), typeof(System.Windows.Media.Imaging.BitmapImage))]
     //下拉框数据转场换类
-    public class PreviewLineWeightCmbConventor : System.Windows.Data.IValueConverter
+    public class PreviewLineWeightCmbConverter : System.Windows.Data.IValueConverter
     {
         public Object Convert(Object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)
         {
@@ -111,7 +111,7 @@ namespace SollaTro
 
     [System.Windows.Data.ValueConversion(typeof(ZwRibbonBase.LineTypeInfo), typeof(System.Windows.Media.Imaging.BitmapImage))]
     //下拉框数据转场换类
-    public class PreviewLineTypeCmbConventor : System.Windows.Data.IValueConverter
+    public class PreviewLineTypeCmbConverter : System.Windows.Data.IValueConverter
     {
         public Object Convert(Object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)
         {
@@ -162,7 +162,7 @@ namespace SollaTro
 
     [System.Windows.Data.ValueConversion(typeof(ZwRibbonBase.FontMetaInfo), typeof(System.Windows.Media.Imaging.BitmapImage))]
     //下拉框数据转场换类
-    public class PreviewFontImageConventor : System.Windows.Data.IValueConverter
+    public class PreviewFontImageConverter : System.Windows.Data.IValueConverter
     {
         public Object Convert(Object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)
         {
