@@ -272,12 +272,12 @@ namespace SollaTro
         {
             // Scheme 0 loads the dark icon library and 1 the light one. Any other value keeps
             // whatever library was loaded before, which is null if none was.
-            int nTheRibbonColoScheme = CuiRibbon.GetConfigIntValue("COLORSCHEME");
-            if (0 == nTheRibbonColoScheme)
+            int nRibbonColorScheme = CuiRibbon.GetConfigIntValue("COLORSCHEME");
+            if (0 == nRibbonColorScheme)
             {
                 mResRibbonIconDll = ZwWpfHelp.m_ResCenter.CreateResourceLibrary("RibbonIconDark.dll", false, "");
             }
-            else if (1 == nTheRibbonColoScheme)
+            else if (1 == nRibbonColorScheme)
             {
                 mResRibbonIconDll = ZwWpfHelp.m_ResCenter.CreateResourceLibrary("RibbonIconLight.dll", false, "");
             }

@@ -33,7 +33,7 @@ namespace SollaTro
             mLastSearch = null;
         }
 
-        public void StroeSearchRecords()
+        public void StoreSearchRecords()
         {
             gSearchRecords.Clear();
             foreach (object item in CmbSearch.Items)
@@ -42,7 +42,7 @@ namespace SollaTro
             }
         }
 
-        public void RestroeSearchRecords()
+        public void RestoreSearchRecords()
         {
             CmbSearch.Items.Clear();
             foreach (string item in gSearchRecords)

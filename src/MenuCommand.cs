@@ -20,7 +20,7 @@ namespace SollaTro
         /// <summary>
         /// 命令名称
         /// </summary>
-        private string m_srrName;
+        private string m_strName;
         /// <summary>
         /// 命令ID
         /// </summary>
@@ -48,8 +48,8 @@ namespace SollaTro
         /// </summary>
         public string CommandName
         {
-            get { return m_srrName; }
-            set { m_srrName = value; }
+            get { return m_strName; }
+            set { m_strName = value; }
         }
 
         public bool CanExecute(object parameter)

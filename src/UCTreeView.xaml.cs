@@ -184,7 +184,7 @@ namespace SollaTro
             m_BottomRect.Y = this.ActualHeight - 20;
         }
 
-        private void Expend(ZwTreeViewItem item)
+        private void Expand(ZwTreeViewItem item)
         {
             if (item == null)
                 return;
@@ -192,7 +192,7 @@ namespace SollaTro
             ZwTreeViewItem it = item.Parent as ZwTreeViewItem;
             if (it != null)
             {
-                Expend(it);
+                Expand(it);
             }
 
             item.IsExpanded = true;
@@ -403,7 +403,7 @@ namespace SollaTro
                                 }
                                 else
                                 {
-                                    Expend(m_Items[nIndex]);
+                                    Expand(m_Items[nIndex]);
                                     m_Items[nIndex].IsSelected = true;
                                     m_Items[nIndex].BringIntoView();
                                     bFind = true;
@@ -425,7 +425,7 @@ namespace SollaTro
                                     }
                                     else
                                     {
-                                        Expend(m_Items[nIndex]);
+                                        Expand(m_Items[nIndex]);
                                         m_Items[nIndex].IsSelected = true;
                                         m_Items[nIndex].BringIntoView();
                                         bFind = true;

@@ -13,7 +13,7 @@ namespace SollaTro
         private System.Windows.Forms.Integration.ElementHost m_host = new System.Windows.Forms.Integration.ElementHost();
         private CuiMainWnd m_wnd = new CuiMainWnd();
         protected IntPtr mHwndParent = IntPtr.Zero;
-        public bool bModiFied
+        public bool bModified
         {
             get
             {
@@ -147,7 +147,7 @@ namespace SollaTro
         }
         public void UnInit()
         {
-            if (bModiFied)
+            if (bModified)
             {
                 updateUI();
             }

@@ -26,12 +26,12 @@ namespace SollaTro
 
         void ZwFrmSearch_FormClosing(object sender, FormClosingEventArgs e)
         {
-            this.m_wnd.StroeSearchRecords();
+            this.m_wnd.StoreSearchRecords();
         }
 
         void ZwFrmSearch_Load(object sender, EventArgs e)
         {
-            this.m_wnd.RestroeSearchRecords();
+            this.m_wnd.RestoreSearchRecords();
         }
 
         public void SetSource(int nIndex)

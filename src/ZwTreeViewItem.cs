@@ -271,7 +271,7 @@ namespace SollaTro
             CuiObject obj = CuiObj;
             if (obj is MenuGroup)
             {
-                commands.Add(new RestorCUIXMenuCmd(obj));
+                commands.Add(new RestoreCUIXMenuCmd(obj));
                 commands.Add(new ResetCUIXMenuCmd(obj));
                 DatabaseSet dbSet = obj.Database.DatabaseSetContext as DatabaseSet;
                 if (!obj.Database.IsPartial)

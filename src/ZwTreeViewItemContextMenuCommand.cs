@@ -49,9 +49,9 @@ namespace SollaTro
         #endregion
     }
 
-    public class RestorCUIXMenuCmd : CuiDlgMenuCmdBase
+    public class RestoreCUIXMenuCmd : CuiDlgMenuCmdBase
     {
-        public RestorCUIXMenuCmd(ZcUd.CuiObject dbObj)
+        public RestoreCUIXMenuCmd(ZcUd.CuiObject dbObj)
             : base(ZwRibbonBase.EnumContextMenu.CUI_CMD_RESTORE_CUIX)
         {
             if (null != dbObj)
@@ -459,7 +459,7 @@ namespace SollaTro
 			/// </summary>
 			public override bool Execute(object parameter)
 			{
-                string strMessag = CuiResourceUtil.GetString("ID_CUI4008");
+                string strMessage = CuiResourceUtil.GetString("ID_CUI4008");
                 string strCaption = string.Empty;
 
 
@@ -471,7 +471,7 @@ namespace SollaTro
                 if (string.IsNullOrEmpty(strCaption))
                     strCaption = "ZALDELIX";
 
-                if (System.Windows.Forms.DialogResult.Yes != System.Windows.Forms.MessageBox.Show(strMessag, strCaption,
+                if (System.Windows.Forms.DialogResult.Yes != System.Windows.Forms.MessageBox.Show(strMessage, strCaption,
                     System.Windows.Forms.MessageBoxButtons.YesNo,
                     System.Windows.Forms.MessageBoxIcon.Question))
                     return true;

@@ -34,7 +34,7 @@ namespace SollaTro.Tests
                     new CuiObjectPasteMenuCommand(), new CuiObjectWorkspaceDefineMenuCommand(), new CuiObjectQuitWSDefineMenuCommand(),
                     new CuiObjectRibbonTabSelectorsMenuCommand(), new LoadPartialCUIXMenuCmd(), new SaveAsPartialCUIXMenuCmd(),
                     new CuiObjectDeleteFromWorkspaceMenuCommand(), new CmdCopyMenuCommand(),
-                    new RestorCUIXMenuCmd(root), new ResetCUIXMenuCmd(root), new UnLoadPartialCUIXMenuCmd(root)
+                    new RestoreCUIXMenuCmd(root), new ResetCUIXMenuCmd(root), new UnLoadPartialCUIXMenuCmd(root)
                 };
                 string[] headers =
                 {
@@ -52,12 +52,12 @@ namespace SollaTro.Tests
             using (TempFolder folder = new TempFolder())
             {
                 Database db = SavedDatabase(folder, "main");
-                Assert.True(new RestorCUIXMenuCmd(db.MenuGroup).IsDisable);
+                Assert.True(new RestoreCUIXMenuCmd(db.MenuGroup).IsDisable);
 
                 db.MenuGroup.PropName = "CHANGED";
                 db.Modified = true;
                 Assert.Equal(eCuixSave.kComplete, ((DatabaseSet)db.DatabaseSetContext).saveToCuix());
-                Assert.False(new RestorCUIXMenuCmd(db.MenuGroup).IsDisable);
+                Assert.False(new RestoreCUIXMenuCmd(db.MenuGroup).IsDisable);
 
                 Database before = new Database(null);
                 Assert.Equal(FilerStatus.ErOk, before.read(folder.File("main.bak.cuix")));
