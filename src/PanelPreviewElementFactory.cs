@@ -672,7 +672,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             System.Windows.Controls.Button ctrl = new System.Windows.Controls.Button();
             ctrl.Width = 60;
@@ -685,7 +685,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
             
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_toggle_btn, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_toggle_btn, parentElm, sc);
             return easyElement;
         }
 
@@ -699,7 +699,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBox ctrl = new CUIPreviewComboBox();
             if (ctrl != null)
@@ -718,7 +718,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -732,7 +732,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxLayer ctrl = new CUIPreviewComboBoxLayer();
             if (ctrl != null)
@@ -756,7 +756,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -770,7 +770,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxColor ctrl = new CUIPreviewComboBoxColor();
             LayerMetaInfo li = new LayerMetaInfo();
@@ -804,7 +804,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -818,7 +818,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxLineWeight ctrl = new CUIPreviewComboBoxLineWeight();
             LineWeightInfo li = new LineWeightInfo();
@@ -852,7 +852,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -866,7 +866,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxLineType ctrl = new CUIPreviewComboBoxLineType();
             LineTypeInfo li = new LineTypeInfo();
@@ -900,7 +900,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -914,7 +914,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxTextStyle ctrl = new CUIPreviewComboBoxTextStyle();
             if (ctrl != null)
@@ -932,7 +932,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -946,7 +946,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxFindText ctrl = new CUIPreviewComboBoxFindText();
             if (ctrl != null)
@@ -961,7 +961,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -995,7 +995,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxNamedUcs ctrl = new CUIPreviewComboBoxNamedUcs();
             if (ctrl != null)
@@ -1013,7 +1013,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -1027,7 +1027,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxVisualStyle ctrl = new CUIPreviewComboBoxVisualStyle();
             if (ctrl != null)
@@ -1045,7 +1045,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -1064,7 +1064,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewListBoxVisual ctrl = new CUIPreviewListBoxVisual();
             if (ctrl != null)
@@ -1092,7 +1092,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -1106,7 +1106,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             CUIPreviewComboBoxViewportList ctrl = new CUIPreviewComboBoxViewportList();
             if (ctrl != null)
@@ -1132,7 +1132,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_combo, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_combo, parentElm, sc);
             return easyElement;
         }
 
@@ -1155,7 +1155,7 @@ namespace SollaTro
             string id = null;
             string minWidth = null;
 
-            getControlInfo(data, out name, out uid, out id, out minWidth);
+            getControlInfo(data, out name, out id, out uid, out minWidth);
 
             ZwRibbonControls.NumericSpinnerControl ctrl = new ZwRibbonControls.NumericSpinnerControl();
 
@@ -1197,7 +1197,7 @@ namespace SollaTro
             sc.objData = data;
             sc.IsCheckedChangeEvent += new CUICustomToggleButton.IsCheckedChangeHandle(cBtn_IsCheckedChangeEvent);
 
-            easyElement = new RibbonToggleButtonWpfElement(id, EnumControlType.wet_spinner, parentElm, sc);
+            easyElement = new RibbonToggleButtonWpfElement(uid, EnumControlType.wet_spinner, parentElm, sc);
             return easyElement;
         }
 
