@@ -68,11 +68,11 @@ namespace SollaTro
                         {
                             try
                             {
-                                var frmtest = new ZwFrmCUI(mhWndParent);
+                                var frmCui = new ZwFrmCUI(mhWndParent);
                                 var nIndex = (int)lParam;
-                                frmtest.Init(Manager.GetManager(), nIndex);
-                                frmtest.updateStyle();
-                                EvnoTec.ZwCAD.ApplicationServices.Application.ShowModelessDialog((System.Windows.Forms.Form)frmtest);
+                                frmCui.Init(Manager.GetManager(), nIndex);
+                                frmCui.updateStyle();
+                                EvnoTec.ZwCAD.ApplicationServices.Application.ShowModelessDialog(frmCui);
                             }
                             catch (System.Exception ex)
                             {

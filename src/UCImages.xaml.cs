@@ -282,10 +282,10 @@ namespace SollaTro
                         MenuGroup menugroup = Database.MenuGroup;
                         if (menugroup != null)
                         {
-                            CuiObjectContainer casobjectcontainer = menugroup.MacroGroups as CuiObjectContainer;
-                            if (casobjectcontainer != null)
+                            CuiObjectContainer macrogroups = menugroup.MacroGroups as CuiObjectContainer;
+                            if (macrogroups != null)
                             {
-                                foreach (MacroGroup macrogroup in casobjectcontainer)
+                                foreach (MacroGroup macrogroup in macrogroups)
                                 {
                                     if (macrogroup != null )
                                     {
@@ -361,17 +361,17 @@ namespace SollaTro
             panel.Children.Clear();
             mDllImageNames.Clear();
             m_FileImages.Clear();
-            foreach (string WhosName in ZwWpfHelp.G_ImageNames)
+            foreach (string sImageName in ZwWpfHelp.G_ImageNames)
             {
                 CUIToggleButton btn = new CUIToggleButton();
                 btn.IsSmall = true;
-                btn.SmallImageSource = CuiResourceUtil.GetImageSource(WhosName, EnumResourceType.IMAGE_T_CADBMPF, new System.Drawing.Size(16, 16));
+                btn.SmallImageSource = CuiResourceUtil.GetImageSource(sImageName, EnumResourceType.IMAGE_T_CADBMPF, new System.Drawing.Size(16, 16));
                 if (btn.SmallImageSource == null)
                 {
-                    btn.SmallImageSource = CuiResourceUtil.GetImageSource(WhosName, EnumResourceType.IMAGE_T_CADBMPF, 16); 
+                    btn.SmallImageSource = CuiResourceUtil.GetImageSource(sImageName, EnumResourceType.IMAGE_T_CADBMPF, 16); 
                 }
-                btn.objData = WhosName;
-                btn.ToolTip = WhosName;
+                btn.objData = sImageName;
+                btn.ToolTip = sImageName;
                 panel.Children.Add(btn);
                 m_UIButtons.Add(btn);
                 btn.IsCheckedChangeEvent += new CUIToggleButton.IsCheckedChangeHandle(btn_IsCheckedChangeEvent);

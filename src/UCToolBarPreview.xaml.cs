@@ -72,8 +72,8 @@ namespace SollaTro
         }
         public void updateStyle()
         {
-            System.Windows.Media.Color ccc = Color.FromRgb(ZwWpfHelp.mRibbonMenuBkgColor.R, ZwWpfHelp.mRibbonMenuBkgColor.G, ZwWpfHelp.mRibbonMenuBkgColor.B);
-            System.Windows.Media.Brush brush = new System.Windows.Media.SolidColorBrush(ccc);
+            System.Windows.Media.Color bkgColor = Color.FromRgb(ZwWpfHelp.mRibbonMenuBkgColor.R, ZwWpfHelp.mRibbonMenuBkgColor.G, ZwWpfHelp.mRibbonMenuBkgColor.B);
+            System.Windows.Media.Brush brush = new System.Windows.Media.SolidColorBrush(bkgColor);
             toolbarPreview.Background = brush;
         }
         void addSubElement(System.Windows.Controls.WrapPanel toolbar, CuiObject element)
@@ -95,8 +95,8 @@ namespace SollaTro
                             Border sep = new Border();
                             sep.Width = 1;
                             sep.Height = 25;
-                            Color ccc = Color.FromRgb(ZwWpfHelp.mRibbonMenuBorderBkgColor.R, ZwWpfHelp.mRibbonMenuBorderBkgColor.G, ZwWpfHelp.mRibbonMenuBorderBkgColor.B);
-                            System.Windows.Media.Brush brush = new System.Windows.Media.SolidColorBrush(ccc);
+                            Color sepColor = Color.FromRgb(ZwWpfHelp.mRibbonMenuBorderBkgColor.R, ZwWpfHelp.mRibbonMenuBorderBkgColor.G, ZwWpfHelp.mRibbonMenuBorderBkgColor.B);
+                            System.Windows.Media.Brush brush = new System.Windows.Media.SolidColorBrush(sepColor);
                             sep.Background = brush;
                             toolbar.Children.Add(sep);
                             return;
@@ -567,24 +567,24 @@ namespace SollaTro
                             {
                                 continue;
                             }
-                            object data11 = item.objData;
-                            if (data11 == null)
+                            object itemData = item.objData;
+                            if (itemData == null)
                             {
                                 continue;
                             }
-                            if (!(data11 is ICuiCommand))
+                            if (!(itemData is ICuiCommand))
                             {
                                 continue;
                             }
-                            if (data11 == null)
+                            if (itemData == null)
                             {
                                 continue;
                             }
-                            if (!(data11 is CuiObject))
+                            if (!(itemData is CuiObject))
                             {
                                 continue;
                             }
-                            ICuiCommand dataCom = data11 as ICuiCommand;
+                            ICuiCommand dataCom = itemData as ICuiCommand;
                             if (dataCom == null)
                             {
                                 continue;
@@ -598,7 +598,7 @@ namespace SollaTro
                                 continue;
                             }
                             button = item;
-                            CuiObject temp = data11 as CuiObject;
+                            CuiObject temp = itemData as CuiObject;
                             if (temp != null)
                             {
                                 if (temp.CuiObjectEntityNode != null)
@@ -628,8 +628,8 @@ namespace SollaTro
                     {
                         return;
                     }
-                    ICuiCommand tempCamm = wParam as ICuiCommand;
-                    if (tempCamm == null)
+                    ICuiCommand updatedCommand = wParam as ICuiCommand;
+                    if (updatedCommand == null)
                     {
                         return;
                     }
@@ -647,21 +647,21 @@ namespace SollaTro
                         {
                             continue;
                         }
-                        object data11 = item.objData;
-                        if (data11 == null)
+                        object itemData = item.objData;
+                        if (itemData == null)
                         {
                             continue;
                         }
-                        if (!(data11 is ICuiCommand))
+                        if (!(itemData is ICuiCommand))
                         {
                             continue;
                         }
-                        ICuiCommand temp = data11 as ICuiCommand;
+                        ICuiCommand temp = itemData as ICuiCommand;
                         if (temp == null)
                         {
                             continue;
                         }
-                        if (temp.CommandMenuMacroID != tempCamm.CommandMenuMacroID)
+                        if (temp.CommandMenuMacroID != updatedCommand.CommandMenuMacroID)
                         {
                             continue;
                         }
@@ -669,7 +669,7 @@ namespace SollaTro
                         {
                             item.Focus();
                         }
-                        ZwWpfHelp.m_MsgCenter.SendMessage(null, null, MsgType.CUI_MSG_SEND_IMAGE, null, tempCamm);
+                        ZwWpfHelp.m_MsgCenter.SendMessage(null, null, MsgType.CUI_MSG_SEND_IMAGE, null, updatedCommand);
                         item.ImageSource = ZwWpfHelp.G_TempImage as ImageSource;
                     }
                     break;

@@ -267,8 +267,8 @@ namespace SollaTro
                     break;
                 case MsgType.CUIMGR_POSTPREVIEWCUI:
                     {
-                        var mwnd = ZwRibbonBase.ZwWpfHelp.FindVisualParent<UCMenuTree>(this);
-                        if (mwnd == null)
+                        var menuTree = ZwRibbonBase.ZwWpfHelp.FindVisualParent<UCMenuTree>(this);
+                        if (menuTree == null)
                             return;
                         if (wParam == null || !(wParam is ZcUd.CuiObject))
                             return;
@@ -279,19 +279,19 @@ namespace SollaTro
                                 if (null == dbCuiObject.CuiObjectEntityNode)
                                 {
                                     //获取右侧树选中的控件
-                                    ZwTreeViewItem focuseUiTreeItem = this.SelectedItem as ZwTreeViewItem;
-                                    if (null != focuseUiTreeItem && null != focuseUiTreeItem.Tag)
+                                    ZwTreeViewItem focusedUiTreeItem = this.SelectedItem as ZwTreeViewItem;
+                                    if (null != focusedUiTreeItem && null != focusedUiTreeItem.Tag)
                                     {
-                                        ZcUd.CuiObject dbObj = focuseUiTreeItem.Tag as ZcUd.CuiObject;
+                                        ZcUd.CuiObject dbObj = focusedUiTreeItem.Tag as ZcUd.CuiObject;
                                         if (null != dbObj)
                                         {
                                             if (dbObj is ZcUd.Toolbar)
                                             {
-                                                focuseUiTreeItem.IsExpanded = true;
+                                                focusedUiTreeItem.IsExpanded = true;
                                             }
                                             else if (dbObj is ZcUd.ICuiPanelPreview)
                                             {
-                                                ZwTreeViewItem treeViewItemByDbObj = focuseUiTreeItem;
+                                                ZwTreeViewItem treeViewItemByDbObj = focusedUiTreeItem;
                                                 if (dbObj is ZcUd.ICuiRibbonPanelSourceChildren)
                                                 {
                                                     ZcUd.ICuiRibbonPanelSourceChildren panelSrcChild = dbObj as ZcUd.ICuiRibbonPanelSourceChildren;
