@@ -60,7 +60,7 @@ namespace SollaTro
             // Null here means either that no icon library is loaded or that the library call gave
             // null, and callers handle both the same way by moving on to the file fallback.
             if (null == mResRibbonIconDll) return null;
-            return (object)mResRibbonIconDll.getResourceIcon(sID, sSize);
+            return mResRibbonIconDll.getResourceIcon(sID, sSize);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace SollaTro
         public static object GetBitmap(String sID, System.Drawing.Size sSize)
         {
             if (null == mResRibbonIconDll) return null;
-            return (object)mResRibbonIconDll.getResourceBitmap(sID, sSize);
+            return mResRibbonIconDll.getResourceBitmap(sID, sSize);
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace SollaTro
         /// <returns></returns>
         public IEnumerator GetEnumerator()
         {
-            return (IEnumerator)NamedDicts.GetEnumerator();
+            return NamedDicts.GetEnumerator();
         }
 
         /// <summary>

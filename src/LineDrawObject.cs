@@ -29,13 +29,13 @@ namespace SollaTro
             PointF pt1 = this.start;
             pt1.X *= (float)scale;
             pt1.Y *= (float)scale;
-            pt1.X -= (float)0.5;
-            pt1.Y -= (float)0.5;
+            pt1.X -= 0.5f;
+            pt1.Y -= 0.5f;
             PointF pt2 = this.stop;
             pt2.X *= (float)scale;
             pt2.Y *= (float)scale;
-            pt2.X -= (float)0.5;
-            pt2.Y -= (float)0.5;
+            pt2.X -= 0.5f;
+            pt2.Y -= 0.5f;
             g.DrawLine(p, pt1,pt2);
             p.Dispose();
             g.Dispose();

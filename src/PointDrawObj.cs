@@ -22,8 +22,8 @@ namespace SollaTro
             PointF pt = CurPoint;
             pt.X *= (float)scale;
             pt.Y *= (float)scale;
-            pt.X -= (float)0.5;
-            pt.Y -= (float)0.5;
+            pt.X -= 0.5f;
+            pt.Y -= 0.5f;
             if (pt.X > 0 && pt.Y > 0 && pt.X < 15.5 && pt.Y < 15.5)
             {
                 bt.SetPixel(Convert.ToInt32(pt.X), Convert.ToInt32(pt.Y), penColor);

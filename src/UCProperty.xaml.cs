@@ -139,7 +139,7 @@ namespace SollaTro
                         ZcUd.ICuiCommand SelCommand = cuiSel as ZcUd.ICuiCommand;
                         if (SelCommand != null)
                         {
-                            ZcUd.MenuMacro m = (cuiSel as ZcUd.CuiObject).Database.MenuGroup.GetmMenuMarcoByMacroId(SelCommand.CommandMenuMacroID);
+                            ZcUd.MenuMacro m = cuiSel.Database.MenuGroup.GetmMenuMarcoByMacroId(SelCommand.CommandMenuMacroID);
                             if (m != null)
                                 (m.Macro as ZcUd.CuiObject).ChangeModifiedRev(true);
                         }

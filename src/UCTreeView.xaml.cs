@@ -117,10 +117,10 @@ namespace SollaTro
             return pTarget;  
         }
 
-        private static DependencyProperty IsRenameProperty = System.Windows.DependencyProperty.Register("IsRename", typeof(bool), typeof(System.Windows.Controls.TreeViewItem), new System.Windows.FrameworkPropertyMetadata(((bool)(false))));
+        private static DependencyProperty IsRenameProperty = System.Windows.DependencyProperty.Register("IsRename", typeof(bool), typeof(System.Windows.Controls.TreeViewItem), new System.Windows.FrameworkPropertyMetadata(false));
 
-        private static DependencyProperty IsMouseOnTopProperty = System.Windows.DependencyProperty.Register("IsMouseOnTop", typeof(bool), typeof(System.Windows.Controls.TreeViewItem), new System.Windows.FrameworkPropertyMetadata(((bool)(false))));
-        private static DependencyProperty IsMouseOnBottomProperty = System.Windows.DependencyProperty.Register("IsMouseOnBottom", typeof(bool), typeof(System.Windows.Controls.TreeViewItem), new System.Windows.FrameworkPropertyMetadata(((bool)(false))));
+        private static DependencyProperty IsMouseOnTopProperty = System.Windows.DependencyProperty.Register("IsMouseOnTop", typeof(bool), typeof(System.Windows.Controls.TreeViewItem), new System.Windows.FrameworkPropertyMetadata(false));
+        private static DependencyProperty IsMouseOnBottomProperty = System.Windows.DependencyProperty.Register("IsMouseOnBottom", typeof(bool), typeof(System.Windows.Controls.TreeViewItem), new System.Windows.FrameworkPropertyMetadata(false));
 
         public void UnInit() 
         {
