@@ -252,12 +252,11 @@ namespace SollaTro
         protected static System.Windows.Media.ImageSource GetImageFromFile2(string sName)
         {
             System.Windows.Media.Imaging.BitmapImage ret = null;
-            string extend_icon = sName;
             string absolutePath = ZwWpfHelp.m_sZcadProgramPath;
             // Drops everything after the last backslash, so a value of C:\App\Bin becomes C:\App
             // and the result is C:\App\ExtendToolTips\Images\ followed by sName.
             absolutePath = absolutePath.Substring(0, absolutePath.LastIndexOf("\\"));
-            absolutePath = absolutePath + "\\ExtendToolTips\\Images\\" + extend_icon;
+            absolutePath = absolutePath + "\\ExtendToolTips\\Images\\" + sName;
             if (File.Exists(absolutePath))
             {
                 ret = new System.Windows.Media.Imaging.BitmapImage(new Uri(absolutePath, UriKind.Absolute));

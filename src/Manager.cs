@@ -55,7 +55,6 @@ namespace SollaTro
         public System.Drawing.Color RibbonListCtrlBkgColor { get { return ZwWpfHelp.mRibbonMenuBkgColor; } }
         public System.Drawing.Color RibbonListCtrlForgColor { get { return ZwWpfHelp.mRibbonMenuForgColor; } }
         public System.Drawing.Color RibbonButtonBorderBkgColor { get { return ZwWpfHelp.mRibbonMenuBorderBkgColor; } }
-        public System.Drawing.Color RibbonButtonBorderHoverHLBkgColor { get { return ZwWpfHelp.mRibbonMenuSelectedBkgColor; } }
 
         /// <summary>
         /// 加载主CUIX文件及其部分文件；每个文件首次加载时在UserDataCachePath中保存原始副本

@@ -315,7 +315,6 @@ namespace SollaTro
 
             string strButtonStyle = CtrlCmdBtn.ButtonStyle;
 
-            string sMenuMacroID = CtrlCmdBtn.MenuMacroID;
 
             EnumCmdButtonStyle eButtonStyle = ZwWpfHelp.String2ButtonStyle(strButtonStyle);
 
@@ -517,18 +516,15 @@ namespace SollaTro
                 return easyElement;
 
             ZwRibbonControls.CUIControls.CUICustomToggleButton sc = new ZwRibbonControls.CUIControls.CUICustomToggleButton();
-            EvnoTec.Controls.ZwRibbon.RibbonSplitButton pRbSplitButton = new EvnoTec.Controls.ZwRibbon.RibbonSplitButton();
 
             easyElement = new RibbonSplitButtonWpfElement(xbs.UID, EnumControlType.wet_splitbutton, parentElm, sc);
 
             ZcUd.CuiObjectContainer container = null;
             if (xbs.RibboSplitButtonSubElements != null)
                 container = xbs.RibboSplitButtonSubElements as ZcUd.CuiObjectContainer;
-            string xbsUid = xbs.UID;
             string sText = xbs.Text;
             string strButtonStyle = xbs.ButtonStyle;
             EnumCmdButtonStyle eButtonStyle = ZwWpfHelp.String2ButtonStyle(strButtonStyle);
-            string sMacroFileName = GetCuiFileNameByObj(xbs);
             EvnoTec.Controls.ZwRibbon.RibbonSplitButton pRbSplitButtonCtrl = new EvnoTec.Controls.ZwRibbon.RibbonSplitButton();            
 
             if (container != null)

@@ -28,10 +28,8 @@ namespace SollaTro{
         {
             System.Windows.Media.Color rMenuBkgColor = System.Windows.Media.Color.FromRgb(ZwRibbonBase.ZwWpfHelp.mRibbonMenuBkgColor.R, ZwRibbonBase.ZwWpfHelp.mRibbonMenuBkgColor.G, ZwRibbonBase.ZwWpfHelp.mRibbonMenuBkgColor.B);
             System.Windows.Media.Color rmenuBdrBkgColor = System.Windows.Media.Color.FromRgb(ZwRibbonBase.ZwWpfHelp.mRibbonMenuBorderBkgColor.R, ZwRibbonBase.ZwWpfHelp.mRibbonMenuBorderBkgColor.G, ZwRibbonBase.ZwWpfHelp.mRibbonMenuBorderBkgColor.B);
-            System.Windows.Media.Color rMenuFrgColor = System.Windows.Media.Color.FromRgb(ZwRibbonBase.ZwWpfHelp.mRibbonMenuForgColor.R, ZwRibbonBase.ZwWpfHelp.mRibbonMenuForgColor.G, ZwRibbonBase.ZwWpfHelp.mRibbonMenuForgColor.B);
             System.Windows.Media.Brush bkgBrus = new System.Windows.Media.SolidColorBrush(rMenuBkgColor);
             System.Windows.Media.Brush bdrBkgBraus = new System.Windows.Media.SolidColorBrush(rmenuBdrBkgColor);
-            System.Windows.Media.Brush frgBrus = new System.Windows.Media.SolidColorBrush(rMenuFrgColor);
 
             BD.Background = bkgBrus;
             BD.BorderBrush = bdrBkgBraus;

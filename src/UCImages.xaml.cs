@@ -57,23 +57,17 @@ namespace SollaTro
             System.Windows.Media.Color bkg = System.Windows.Media.Color.FromRgb(66,75,86);
             System.Windows.Media.Color border = System.Windows.Media.Color.FromRgb(110,117,125);
             System.Windows.Media.Color foreColor = System.Windows.Media.Color.FromRgb(255,255,255);
-            System.Windows.Media.Color bdr = System.Windows.Media.Color.FromRgb(56,62,70);
-            System.Windows.Media.Color hover = System.Windows.Media.Color.FromRgb(82,92,103);
             Manager m = Manager.GetManager();
             if (m != null)
             {
                 bkg = System.Windows.Media.Color.FromRgb(m.RibbonListCtrlBkgColor.R,m.RibbonListCtrlBkgColor.G,m.RibbonListCtrlBkgColor.B);
                 foreColor = System.Windows.Media.Color.FromRgb(m.RibbonListCtrlForgColor.R,m.RibbonListCtrlForgColor.G,m.RibbonListCtrlForgColor.B);
                 border = System.Windows.Media.Color.FromRgb(m.RibbonButtonBorderBkgColor.R,m.RibbonButtonBorderBkgColor.G,m.RibbonButtonBorderBkgColor.B);
-                bdr = System.Windows.Media.Color.FromRgb(m.RibbonButtonBorderBkgColor.R,m.RibbonButtonBorderBkgColor.G,m.RibbonButtonBorderBkgColor.B);
-                hover = System.Windows.Media.Color.FromRgb(m.RibbonButtonBorderHoverHLBkgColor.R,m.RibbonButtonBorderHoverHLBkgColor.G,m.RibbonButtonBorderHoverHLBkgColor.B);
             }
             System.Windows.Media.Brush bkgBkg = new System.Windows.Media.SolidColorBrush(bkg);
             System.Windows.Media.Brush bkgBorder = new System.Windows.Media.SolidColorBrush(border);
             System.Windows.Media.Brush foreForegourd = new System.Windows.Media.SolidColorBrush(foreColor);
 
-            System.Windows.Media.Brush bdrB = new System.Windows.Media.SolidColorBrush(bdr);
-            System.Windows.Media.Brush hoverB = new System.Windows.Media.SolidColorBrush(hover);
 
 
             this.frmBD.Background = bkgBkg;

@@ -50,9 +50,6 @@ namespace SollaTro
             // brushes:
             System.Windows.
                 Media.Color foreColor = System.Windows.Media.Color.FromRgb(255, 255, 255);
-            System.Windows.
-                Media.Color firstInnerColor = System.Windows.Media.Color.FromRgb(56, 62, 70);
-            System.Windows.Media.Color lastInnerColor = System.Windows.Media.Color.FromRgb(82, 92, 103);
 
 
             System.Windows.

@@ -43,10 +43,7 @@ namespace SollaTro
         {
             //获取当前的主题颜色
             Color color = Color.FromRgb(0x42, 0x4B, 0x56);
-            Color ClickColor = Color.FromRgb(0x6E, 0x75, 0x7D);
             Color FontColor = Color.FromRgb(255, 255, 255);
-            Color titleSelectedColor = Color.FromRgb(0x38, 0x3E, 0x46);
-            Color itemSelectedColor = Color.FromRgb(0x52, 0x5C, 0x67);
             Brush backGround = new SolidColorBrush(color);
             Brush fontColor = new SolidColorBrush(FontColor);
             this.Background = backGround;
