@@ -173,7 +173,7 @@ namespace SollaTro
   != ZcUd.FilerStatus.ErOk)
                     return eCuixSave.kUnkownError;
             }
-            catch (IOException ioEx)
+            catch (IOException)
             {
                 return eCuixSave.kAccessDenied;
             }
@@ -204,7 +204,7 @@ namespace SollaTro
                         return eCuixSave.kUnkownError;
                 }
             }
-            catch (IOException ioEx)
+            catch (IOException)
             {
                 return eCuixSave.kAccessDenied;
             }

@@ -52,7 +52,6 @@ namespace SollaTro
             if (data is ICuiToolBarPreview)
             {
                 mToolbar = (data as ICuiToolBarPreview).PreviewToolbar;
-                ;
             }
             if (mToolbar != null && mToolbar.ToolbarItems != null)
             {
@@ -536,7 +535,6 @@ namespace SollaTro
             switch (nId)
             {
                 case MsgType.CUI_MSG_TOOLBAR_PREVIEW_UPDATE:
-                    #region MyRegion
                     {
                         if (wParam == null)
                         {
@@ -620,10 +618,8 @@ namespace SollaTro
                             node.Focus();
                         }
                     }
-                    #endregion
                     break;
                 case MsgType.CUI_MSG_TOOLBAR_ITEM_UPDATE_IMAGE:
-                    #region
                     if (wParam == null && !(wParam is ICuiCommand))
                     {
                         return;
@@ -673,7 +669,6 @@ namespace SollaTro
                         item.ImageSource = ZwWpfHelp.G_TempImage as ImageSource;
                     }
                     break;
-                    #endregion
                 default:
                     return;
             }
