@@ -27,7 +27,7 @@ namespace SollaTro
     public partial class UCProperty : UserControlBase, ZwRibbonBase.IZwWpfMsg
     {
         /// <summary>
-        /// The same static message center read by UCInfomation, so both panels publish and
+        /// The same static message center read by UCInformation, so both panels publish and
         /// subscribe through one object.
         /// </summary>
         CWpfMessageCenter m_MsgCenter = ZwWpfHelp.m_MsgCenter;

@@ -16,9 +16,9 @@ using ZcUd;
 namespace SollaTro
 {
     /// <summary>
-    /// UCInfomation.xaml 的交互逻辑
+    /// UCInformation.xaml 的交互逻辑
     /// </summary>
-    public partial class UCInfomation : UserControlBase, ZwRibbonBase.IZwWpfMsg
+    public partial class UCInformation : UserControlBase, ZwRibbonBase.IZwWpfMsg
     {
         const string STRING_INFORMATION = "Information";
 
@@ -26,12 +26,12 @@ namespace SollaTro
         /// The same static message center used by UCProperty.
         /// </summary>
         CWpfMessageCenter m_MsgCenter = ZwWpfHelp.m_MsgCenter;
-        public UCInfomation()
+        public UCInformation()
         {
             // Init must follow InitializeComponent because it writes to BtnLabel.
             InitializeComponent();
             Init();
-            this.MouseLeftButtonDown += new MouseButtonEventHandler(UCInfomation_MouseLeftButtonDown);
+            this.MouseLeftButtonDown += new MouseButtonEventHandler(UCInformation_MouseLeftButtonDown);
         }
 
 
@@ -76,7 +76,7 @@ namespace SollaTro
             this.TxtInfo.Foreground = foreBrush;
         }
 
-        void UCInfomation_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        void UCInformation_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Only clicks whose Source is the panel itself take focus. A click that started on the
             // label or a text block has that child as its Source.
