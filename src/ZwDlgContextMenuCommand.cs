@@ -249,7 +249,7 @@ namespace SollaTro
         /// 构造函数
         /// </summary>
         public CmdDeleteMenuCommand(UCCommand cmdWnd)
-            : base(ZwRibbonBase.EnumContextMenu.CUI_CMD_DUPLICATE_MENU_MACRO_MENU)
+            : base(ZwRibbonBase.EnumContextMenu.CUI_CMD_DELETE)
         {
             // 删除
             this.Header = CuiResourceUtil.GetString("ID_CUI3404");
