@@ -8,7 +8,7 @@ namespace SollaTro
     {
         System.Windows.Forms.Integration.ElementHost m_host = new System.Windows.Forms.Integration.ElementHost();
         CuiSearch m_wnd = new CuiSearch();
-        int m_obj = -1;
+        int m_nIndex = -1;
         public ZwFrmSearch()
         {
             InitializeComponent();
@@ -36,8 +36,8 @@ namespace SollaTro
 
         public void SetSource(int nIndex)
         {
-            m_obj = nIndex;
-            m_wnd.Init(m_obj);
+            m_nIndex = nIndex;
+            m_wnd.Init(m_nIndex);
         }
 
         void m_wnd_CuiSearchCancelEvent(object sender, ZwRibbonBase.ZwWpfEventArgs e)
