@@ -42,23 +42,13 @@ namespace SollaTro
         /// </summary>
         public void updateStyle()
         {
-            System.Windows.
-                Media.Color fillerColor = System.Windows.Media.Color.FromRgb(66, 75, 86);
-            System.Windows.
-                Media.Color fillerInnerColor = System.Windows.Media.Color.FromRgb(110, 117, 125);
+            System.Windows.Media.Color fillerColor = System.Windows.Media.Color.FromRgb(66, 75, 86);
+            System.Windows.Media.Color fillerInnerColor = System.Windows.Media.Color.FromRgb(110, 117, 125);
+            System.Windows.Media.Color foreColor = System.Windows.Media.Color.FromRgb(255, 255, 255);
 
             // brushes:
-            System.Windows.
-                Media.Color foreColor = System.Windows.Media.Color.FromRgb(255, 255, 255);
-
-
-            System.Windows.
-                Media.Brush fillerBrush = new System.Windows.
-                Media.SolidColorBrush(fillerColor);
-            System.Windows.
-                Media.Brush fillerInnerBrush = new System.Windows.
-                Media.SolidColorBrush(fillerInnerColor);
-
+            System.Windows.Media.Brush fillerBrush = new System.Windows.Media.SolidColorBrush(fillerColor);
+            System.Windows.Media.Brush fillerInnerBrush = new System.Windows.Media.SolidColorBrush(fillerInnerColor);
             System.Windows.Media.Brush foreBrush = new System.Windows.Media.SolidColorBrush(foreColor);
 
             this.Background = fillerBrush;
