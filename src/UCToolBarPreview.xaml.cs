@@ -574,10 +574,6 @@ namespace SollaTro
                             {
                                 continue;
                             }
-                            if (itemData == null)
-                            {
-                                continue;
-                            }
                             if (!(itemData is CuiObject))
                             {
                                 continue;
