@@ -197,9 +197,9 @@ namespace SollaTro
                         RibbonControl ctrl = data as RibbonControl;
                         if (ctrl != null)
                             sID = ctrl.Id;
-                        RibbonGalleryControl ctrl1 = data as RibbonGalleryControl;
-                        if (ctrl1 != null)
-                            sID = ctrl1.Id;
+                        RibbonGalleryControl galleryCtrl = data as RibbonGalleryControl;
+                        if (galleryCtrl != null)
+                            sID = galleryCtrl.Id;
                         switch (sID)
                         {
                             case "LayerControl":
@@ -511,19 +511,19 @@ namespace SollaTro
         {
             RibbonSplitButtonWpfElement easyElement = null;
 
-            RibbonSplitButton xbs = data as RibbonSplitButton;
-            if (xbs == null)
+            RibbonSplitButton splitButton = data as RibbonSplitButton;
+            if (splitButton == null)
                 return easyElement;
 
             ZwRibbonControls.CUIControls.CUICustomToggleButton sc = new ZwRibbonControls.CUIControls.CUICustomToggleButton();
 
-            easyElement = new RibbonSplitButtonWpfElement(xbs.UID, EnumControlType.wet_splitbutton, parentElm, sc);
+            easyElement = new RibbonSplitButtonWpfElement(splitButton.UID, EnumControlType.wet_splitbutton, parentElm, sc);
 
             ZcUd.CuiObjectContainer container = null;
-            if (xbs.RibboSplitButtonSubElements != null)
-                container = xbs.RibboSplitButtonSubElements as ZcUd.CuiObjectContainer;
-            string sText = xbs.Text;
-            string strButtonStyle = xbs.ButtonStyle;
+            if (splitButton.RibboSplitButtonSubElements != null)
+                container = splitButton.RibboSplitButtonSubElements as ZcUd.CuiObjectContainer;
+            string sText = splitButton.Text;
+            string strButtonStyle = splitButton.ButtonStyle;
             EnumCmdButtonStyle eButtonStyle = ZwWpfHelp.String2ButtonStyle(strButtonStyle);
             EvnoTec.Controls.ZwRibbon.RibbonSplitButton pRbSplitButtonCtrl = new EvnoTec.Controls.ZwRibbon.RibbonSplitButton();            
 
@@ -539,7 +539,7 @@ namespace SollaTro
                         if (String.IsNullOrEmpty(ribbonCommandButton.MenuMacroID))
                             bGetCommand = GetElementCommand(ribbonCommandButton.Id, out sSmallImage, out sLargeImage);
                         else
-                            bGetCommand = GetElementCommand(xbs.Database, ribbonCommandButton.MenuMacroID, out sSmallImage, out sLargeImage);
+                            bGetCommand = GetElementCommand(splitButton.Database, ribbonCommandButton.MenuMacroID, out sSmallImage, out sLargeImage);
                         if (bGetCommand)
                         {                  
                             Size size = new Size(16,16);
