@@ -493,20 +493,6 @@ namespace SollaTro
             return true;
         }
 
-        protected string GetCuiFileNameByObj(CuiObject cuiObj)
-        {
-            if (cuiObj == null)
-                return null;
-            ZcUd.Database pDb = cuiObj.Database;
-            if (pDb == null)
-                return null;
-            string strCuiFile = pDb.CuixFilePathName;
-            if (String.IsNullOrEmpty(strCuiFile) || !File.Exists(strCuiFile))
-                return null;
-
-            return Path.GetFileNameWithoutExtension(strCuiFile);
-        }
-
         protected IWPFElement createRibbonSplitButton(CuiObject data, IWPFElement parentElm)
         {
             RibbonSplitButtonWpfElement easyElement = null;
