@@ -68,8 +68,6 @@ namespace SollaTro
             System.Windows.Media.Brush bkgBorder = new System.Windows.Media.SolidColorBrush(border);
             System.Windows.Media.Brush foreForegourd = new System.Windows.Media.SolidColorBrush(foreColor);
 
-
-
             this.frmBD.Background = bkgBkg;
             this.frmBD.BorderBrush = bkgBorder;
             this.gridImages.Background = bkgBkg;
